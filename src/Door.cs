@@ -76,6 +76,7 @@ public class Door : MonoBehaviour
             if (isLocked)
             {
                 Singleton<LevelManager>.Instance.ShowInstruction(5);
+                Singleton<LevelManager>.Instance.CurrentDoor = gameObject;
                 GetComponentInChildren<Camera>().enabled = true;
                 GetComponentInChildren<Camera>().clearFlags = CameraClearFlags.Color;
                 Singleton<ReferanceManager>.Instance.WeaponCamera.GetComponent<Camera>().farClipPlane = 0.47f;

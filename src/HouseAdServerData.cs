@@ -23,6 +23,7 @@ public class HouseAdServerData : MonoBehaviour
     private string deviceInfo = "_p.jpg";
 
     public int currentAd;
+    public string url = "https://promo.example/crosspromotion/CrossPromotion.json";
     /// <summary>
     /// Physical diagonal from pixels and dpi, e.g. 1080x1920 at 320 dpi gives 3.375 x 6 inches,
     /// about 6.88 inches.
@@ -58,8 +59,6 @@ public class HouseAdServerData : MonoBehaviour
 
         // GetInt returns 0 when the key has never been saved, so the first run shows the first ad.
         currentAd = PlayerPrefs.GetInt("houseAdCounter");
-
-        string url = "https://promo.example/crosspromotion/CrossPromotion.json";
 
         WWW www = new WWW(url);
 

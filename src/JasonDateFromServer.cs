@@ -27,6 +27,7 @@ public class JasonDateFromServer : MonoBehaviour
 
     public GameObject AdManager_gameOver_Placement;
     ADSPriority adsPriority = new ADSPriority();
+    public string url = "https://ads-config.example/thiefRobbery/thiefRobbery.json";
     public List<string> gameStart_Placement1 = new List<string>();
     public List<string> inGame_Placement1 = new List<string>();
     public List<string> gameOver_Placement1 = new List<string>();
@@ -55,8 +56,6 @@ public class JasonDateFromServer : MonoBehaviour
 
         // Copies the defaults into adsPriority before the request; Awake has already filled them.
         ProcessjsonError();
-        string url = "https://ads-config.example/thiefRobbery/thiefRobbery.json";
-
 
         WWW www = new WWW(url);
         // Suspends until the download completes or fails; error is null only on success.

@@ -8,6 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.AI;
 using System;
 using UnityEngine.Video;
+using Firebase.Analytics;
 
 public class LevelManager : Singleton<LevelManager>
 {
@@ -153,6 +154,7 @@ public class LevelManager : Singleton<LevelManager>
         gameOverPlace = FindObjectOfType<AdManager_GameOver>();
         inGamePlace.LoadAd();
         gameOverPlace.LoadAd();
+        StartCoroutine(AdTimer());
     }
 
     #region  non destroyable code
@@ -494,6 +496,7 @@ public class LevelManager : Singleton<LevelManager>
     public void ShowGameOverPannel()
     {
         hileInstrucetionpanel();
+        IsGameOver = true;
         isPlayerAlive = false;
         CallTogglePause(true);
         Singleton<ReferanceManager>.instance.playerControles.SetActive(false);
@@ -1073,7 +1076,12 @@ public class LevelManager : Singleton<LevelManager>
     }
     public void SendEvent(int s)
     {
-
+        FirebaseAnalytics.LogEvent("event_" + s);
+        // Event 18 ends the ad countdown of AdTimer.
+        if (s == 18)
+        {
+            ShowAdInGame();
+        }
     }
     #endregion
 

@@ -61,7 +61,7 @@ public class StealManager : Singleton<StealManager>
     }
     void Start()
     {
-
+        inGamePlace = FindObjectOfType<AdManager_InGame>();
     }
     public int ItemsInBage()
     {
