@@ -12,9 +12,11 @@ using TMPro;
 /// </summary>
 public static class Host
 {
-    public static void Start()
+    /// <summary>Starts the player afresh; configure sets up the device before the title loads.</summary>
+    public static void Start(Action configure = null)
     {
         EngineHost.Reset();
+        configure?.Invoke();
         Scenes.Register();
         EngineHost.LoadScene(0);
         EngineHost.Step();

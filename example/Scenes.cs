@@ -363,11 +363,14 @@ public static class Scenes
         {
             Item("Watch1", "Watch", house, 1, 2, 500, false, new Vector3(1, 0, 50)),
             Item("Watch2", "Watch", house, 1, 2, 500, false, new Vector3(2, 0, 50)),
-            Item("Necklace", "Necklace", house, 2, 3, 900, false, new Vector3(3, 0, 50)),
+            Item("Necklace", "Necklace", house, 2, 4, 900, false, new Vector3(3, 0, 50)),
             Item("Laptop", "Laptop", house, 5, 5, 1500, true, new Vector3(4, 0, 50)),
             Item("Television", "Television", house, 0, 8, 2500, true, new Vector3(5, 0, 50)),
             Item("Cup", "Cup", kitchenDoor, 3, 1, 50, false, new Vector3(6, 0, 50)),
             Item("Spoon", "Spoon", drawer, 4, 1, 20, false, new Vector3(7, 0, 50)),
+            Item("Painting", "Painting", house, 6, 6, 1200, true, new Vector3(8, 0, 50)),
+            Item("Vase", "Vase", house, 7, 6, 800, true, new Vector3(9, 0, 50)),
+            Item("Guitar", "Guitar", house, 8, 6, 700, true, new Vector3(10, 0, 50)),
         };
         foreach (StealableItem item in r.stealableItem)
         {

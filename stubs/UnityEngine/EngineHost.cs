@@ -33,7 +33,11 @@ namespace UnityEngine
         /// <summary>Forgets every object, timer and setting, as a fresh start of the player.</summary>
         public static void Reset()
         {
-            foreach (GameObject g in objects) g.destroyed = true;
+            foreach (GameObject g in objects)
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
             objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear(); posted.Clear(); asyncLoads.Clear();
             builders.Clear(); Errors.Clear();
             pendingScene = null; ActiveScene = -1;
