@@ -162,7 +162,7 @@ public static class Scenes
         Button("FlashlightButton", r.playerControles, () => lm.SelectWeapon(0));
         Button("CrowbarButton", r.playerControles, () => lm.SelectWeapon(1));
         Button("SellButton", r.playerControles, sm.OnSaleBtnClickPawnShop);
-        Button("SaveButton", r.playerControles, () => { r.GameSavingPanel.SetActive(true); sm.SaveData(); });
+        Button("SaveButton", r.ui, () => { r.GameSavingPanel.SetActive(true); sm.SaveData(); });
         Button("PauseButton", r.ui, lm.PauseBtnClick);
         Button("ResumeButton", r.ui, lm.ResumeBtnClick);
         r.CarControles = Obj("CarControls", r.ui, false);
@@ -180,6 +180,7 @@ public static class Scenes
         r.inventoryPanel = Obj("InventoryPanel", c, false);
         r.inventoryButtonParent = Obj("InventoryList", r.inventoryPanel);
         r.inventoryButtonLayout = Row("ItemRow", true);
+        Button("InventoryBackButton", r.inventoryPanel, () => { r.inventoryPanel.SetActive(false); sm.OnStorageBackBtnclick(); });
         r.InfoPanel = Obj("InfoPanel", c, false);
         Label("InfoName", r.InfoPanel);
         Label("InfoQuantity", r.InfoPanel);

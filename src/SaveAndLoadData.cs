@@ -60,9 +60,23 @@ public class SaveAndLoadData : MonoBehaviour
 {
     static SaveAndLoadData()
     {
+        // Positions and rotations are written as their components alone.
         JsonMapper.RegisterExporter<float>((value, writer) => writer.Write(value));
+        JsonMapper.RegisterExporter<Vector3>((value, writer) => WriteObject(writer, "x", value.x, "y", value.y, "z", value.z));
+        JsonMapper.RegisterExporter<Quaternion>((value, writer) => WriteObject(writer, "x", value.x, "y", value.y, "z", value.z, "w", value.w));
         JsonMapper.RegisterImporter<double, float>(value => (float)value);
         JsonMapper.RegisterImporter<int, float>(value => value);
+    }
+
+    static void WriteObject(JsonWriter writer, params object[] namesAndValues)
+    {
+        writer.WriteObjectStart();
+        for (int i = 0; i < namesAndValues.Length; i += 2)
+        {
+            writer.WritePropertyName((string)namesAndValues[i]);
+            writer.Write((float)namesAndValues[i + 1]);
+        }
+        writer.WriteObjectEnd();
     }
 
     public void SaveData(Dictionary<int, Item>[] itemsInBag, Dictionary<int, Item> itemsCarBox, Dictionary<int, Item> itemsCarTrunk, List<GameObject> allStoleCash, List<string> allSold, Vector3 playerPosition, Vector3 playerCarPosition, Quaternion playerCarPRotation, int cash, bool isHouseBaught, string key, int currentBag, int bg1Number, int bg2Number, int bg3Number, bool isBg0NumberOn, bool isBg1NumberOn, bool isBg2NumberOn, bool isPlayerHaveBag,

@@ -1644,6 +1644,8 @@ public class StealManager : Singleton<StealManager>
                 }
             }
         }
+        // The pawn shop's progress bar reads the count of all items sold.
+        PlayerPrefs.SetInt("totalSellItem", allSold.Count);
         // Gauges are refreshed after any sale, including a sale from the box, which changes no bag
         // weight.
         CheckBagFilling();
