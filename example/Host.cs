@@ -61,6 +61,7 @@ public static class Host
 
     static void Send(GameObject go, string method, string[] args)
     {
+        bool found = false;
         foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
         {
             MethodInfo m = EngineHost.Find(script.GetType(), method, args.Length);
@@ -68,9 +69,9 @@ public static class Host
             ParameterInfo[] parameters = m.GetParameters();
             object[] values = args.Select((a, i) => Convert(a, parameters[i].ParameterType)).ToArray();
             Guard(() => m.Invoke(script, values));
-            return;
+            found = true;
         }
-        throw new HostException("no " + method + " with " + args.Length + " arguments on " + go.name);
+        if (!found) throw new HostException("no " + method + " with " + args.Length + " arguments on " + go.name);
     }
 
     static object Convert(string word, Type type)
