@@ -245,7 +245,7 @@ public static class Scenes
         r.bagTextures = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
         r.carDoorOpenSound = Sound("CarDoorOpenSound", level);
         r.carDoorCloseSound = Sound("CarDoorCloseSound", level);
-        carAssories car = Car("car", "Car", false), truck = Car("OffroadTruck", "Truck", true);
+        carAssories car = Car("car", "Car", false, true), truck = Car("OffroadTruck", "Truck", true, false);
         r.newCarok = r.carDrive = car.transform.parent.gameObject;
         r.CarDoor = car.carDoors[0];
         (r.bag1, r.bag2, r.bag3, r.bag4, r.bag5, r.bag6) = (car.bag1, car.bag2, car.bag3, truck.bag1, truck.bag2, truck.bag3);
@@ -269,7 +269,7 @@ public static class Scenes
         r.levelManager.VideoPlayer = r.videoplayer.gameObject;
     }
 
-    static carAssories Car(string name, string prefix, bool active)
+    static carAssories Car(string name, string prefix, bool active, bool stocked)
     {
         GameObject car = Obj(name, null, active);
         car.AddComponent<RCC_CarControllerV3>();
@@ -283,10 +283,10 @@ public static class Scenes
             seat.AddComponent<AudioSource>();
             CarBag carBag = seat.AddComponent<CarBag>();
             carBag.bagNumber = i;
-            carBag.isPlaceEmpty = i == 0;
-            carBag.isBag = i == 1;
-            Obj(prefix + "SeatBag" + (i + 1), seat, i == 1).AddComponent<MeshRenderer>();
-            Obj(prefix + "SeatBox" + (i + 1), seat, i == 2);
+            carBag.isPlaceEmpty = !stocked || i == 0;
+            carBag.isBag = stocked && i == 1;
+            Obj(prefix + "SeatBag" + (i + 1), seat, stocked && i == 1).AddComponent<MeshRenderer>();
+            Obj(prefix + "SeatBox" + (i + 1), seat, stocked && i == 2);
         }
         parts.bag1 = seats[0];
         parts.bag2 = seats[1];

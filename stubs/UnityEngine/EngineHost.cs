@@ -26,6 +26,8 @@ namespace UnityEngine
 
         /// <summary>The length of one frame in game seconds.</summary>
         public static float FrameTime = 0.05f;
+        // Game time adds up frame lengths in floats; a due time within this much has come.
+        const float Tolerance = 1e-3f;
         public static int ActiveScene { get; private set; } = -1;
         /// <summary>Exceptions thrown by scripts; like Unity, the engine logs them and goes on.</summary>
         public static List<Exception> Errors { get; } = new List<Exception>();
@@ -100,7 +102,7 @@ namespace UnityEngine
             foreach (Behaviour b in live) if (b.isActiveAndEnabled && b is MonoBehaviour mb) Call(mb, "Update", new object[0]);
             foreach (Behaviour b in live) if (b.isActiveAndEnabled) Guard(b.Tick);
 
-            foreach (Invocation i in invokes.Where(i => i.at <= Time.time).OrderBy(i => i.at).ToList())
+            foreach (Invocation i in invokes.Where(i => i.at <= Time.time + Tolerance).OrderBy(i => i.at).ToList())
             {
                 if (!invokes.Contains(i) || !i.owner || !i.owner.isActiveAndEnabled) continue;
                 invokes.Remove(i);
@@ -133,7 +135,7 @@ namespace UnityEngine
             switch (co.waitingFor)
             {
                 case null: return Time.frameCount > co.yieldFrame;
-                case WaitForSeconds _: return Time.time >= co.resumeAt && Time.frameCount > co.yieldFrame;
+                case WaitForSeconds _: return Time.time >= co.resumeAt - Tolerance && Time.frameCount > co.yieldFrame;
                 case WWW www: www.Wait(); return true;
                 case AsyncOperation op: return op.isDone;
                 case Coroutine other: return other.done;
