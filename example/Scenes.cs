@@ -219,7 +219,7 @@ public static class Scenes
         r.openLock = Obj("OpenLock", c, false);
         r.ExitopenLock = Button("ExitOpenLock", c, lm.OnPointerUpForLOckOpen, false);
         r.HouseBuyBtn = Button("BuyHouseButton", c, lm.BuyBtnPannel, false);
-        r.HouseInfo = Obj("HouseInfo", c, false);
+        r.HouseInfo = Obj("HouseInfo", c);
         Label("HouseInfoText", r.HouseInfo);
         Button("SkipButton", c, lm.onSkipBtnClick);
         r.objectInfoText = Obj("ObjectInfoText", null, false);
