@@ -856,7 +856,7 @@ public class StealManager : Singleton<StealManager>
         // Rows are staged off-screen at x 1600 before they animate in. posY is lowered by 145 on
         // every second row so that rows come in pairs.
         float posY = 16;
-        for (int j = 0; j < Singleton<ReferanceManager>.instance.progressContent.transform.childCount; j++ )
+        for (int j = Singleton<ReferanceManager>.instance.progressContent.transform.childCount - 1; j >= 0; j--)
         {
             // DestroyImmediate is used so that childCount is already zero when the loops below
             // check whether a row can be reused. Every row here is therefore newly created.

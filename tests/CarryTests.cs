@@ -74,6 +74,18 @@ public class CarryTests
     }
 
     [Fact]
+    public void ProgressListsOnlyWhatIsHeldNow()
+    {
+        using var game = Playing();
+        game.Do("send Watch1 PickUpItem", "send Necklace PickUpItem", "send Cup PickUpItem", "send Spoon PickUpItem",
+            "send Laptop PickUpItem", "send StealManager DropAndPlaceItemInCar CarTrunkPlace 0", "wait 3", "click ProgressOkButton");
+        Assert.Equal(5, game.Obj("ProgressContent").transform.childCount);
+        foreach (int key in new[] { 1, 2, 3, 4 }) game.Do("send StealManager DropStoleItem " + key);
+        game.Do("click InventoryBackButton", "send Laptop PickUpItem", "send StealManager DropAndPlaceItemInCar CarTrunkPlace 0", "wait 1");
+        Assert.Equal("Laptopx1", Texts(game.Obj("ProgressContent")));
+    }
+
+    [Fact]
     public void HeldItemIsDroppedByButtonOrByDrawingAWeaponButNotInThePawnShop()
     {
         using var game = Playing();
