@@ -5,7 +5,7 @@ using Xunit;
 
 public class CarryTests
 {
-    static string Texts(GameObject list) => string.Join(";", list.transform.Cast<Transform>()
+    static string Texts(GameObject list) => string.Join(";", Enumerable.Range(0, list.transform.childCount).Select(list.transform.GetChild)
         .Select(t => t.GetChild(1).GetComponent<Text>().text + "x" + t.GetChild(2).GetComponent<Text>().text));
     static void Press(GameObject list, int row, int child) => list.transform.GetChild(row).GetChild(child).GetComponent<Button>().onClick.Invoke();
 

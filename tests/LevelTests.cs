@@ -5,7 +5,7 @@ using Xunit;
 
 public class LevelTests
 {
-    static string Texts(GameObject list) => string.Join(";", list.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf)
+    static string Texts(GameObject list) => string.Join(";", Enumerable.Range(0, list.transform.childCount).Select(list.transform.GetChild).Where(t => t.gameObject.activeSelf)
         .Select(t => t.GetChild(1).GetComponent<Text>().text + "x" + t.GetChild(2).GetComponent<Text>().text));
 
     [Fact]

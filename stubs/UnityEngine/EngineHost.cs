@@ -43,7 +43,7 @@ namespace UnityEngine
             objects.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear(); posted.Clear(); asyncLoads.Clear();
             builders.Clear(); Errors.Clear();
             pendingScene = null; ActiveScene = -1;
-            Time.time = Time.deltaTime = Time.unscaledTime = 0; Time.frameCount = 0; Time.timeScale = 1;
+            Time.time = Time.deltaTime = 0; Time.frameCount = 0; Time.timeScale = 1;
             Application.Reset();
             PlayerPrefs.Reload();
         }
@@ -87,7 +87,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += FrameTime;
             var actions = posted.ToList();
             posted.Clear();
             foreach (Action a in actions) Guard(a);

@@ -106,7 +106,6 @@ namespace UnityEngine.AI
             hasPath = true;
             return true;
         }
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0;
         internal override void Tick()
         {
             if (hasPath && !isStopped) transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
