@@ -5,28 +5,17 @@ using Xunit;
 
 public class CarryTests
 {
-    static string Texts(GameObject list) => string.Join(";", Enumerable.Range(0, list.transform.childCount).Select(list.transform.GetChild)
-        .Select(t => t.GetChild(1).GetComponent<Text>().text + "x" + t.GetChild(2).GetComponent<Text>().text));
-    static void Press(GameObject list, int row, int child) => list.transform.GetChild(row).GetChild(child).GetComponent<Button>().onClick.Invoke();
-
-    static Game Playing()
-    {
-        var game = new Game();
-        game.NewGame();
-        return game;
-    }
-
     [Fact]
     public void InventoryListsShowsInfoAndDropsOneItem()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("click InventoryButton");
         Assert.False(game.Shown("InventoryPanel"));
         Assert.Equal("Bag is Empty.", game.Hint);
         game.Do("send Watch1 PickUpItem", "send Watch2 PickUpItem", "click InventoryButton");
         Assert.True(game.Shown("InventoryPanel"));
         Assert.True(game.Level.isPaused);
-        Press(game.Obj("InventoryList"), 0, 0);
+        Game.Press(game.Obj("InventoryList"), 0, 0);
         Assert.True(game.Shown("InfoPanel"));
         Assert.Equal(new[] { "Watch", "2", "500$" }, new[] { "InfoName", "InfoQuantity", "InfoPrice" }.Select(n => game.Get<Text>(n).text));
         Quaternion before = game.Obj("InfoObjectParent").transform.rotation;
@@ -35,13 +24,13 @@ public class CarryTests
         game.Do("click InfoBackButton");
         Assert.False(game.Shown("InfoPanel"));
         Assert.Equal(0, game.Obj("InfoObjectParent").transform.childCount);
-        Press(game.Obj("InventoryList"), 0, 3);
+        Game.Press(game.Obj("InventoryList"), 0, 3);
         Assert.True(game.Shown("Watch2"));
         Assert.Equal(game.Obj("DropPoint").transform.position, game.Obj("Watch2").transform.position);
         Assert.Equal(2, game.Steal.currentBagWeight[0]);
-        Assert.Equal("Watchx1", Texts(game.Obj("InventoryList")));
+        Assert.Equal("Watchx1", Game.Texts(game.Obj("InventoryList")));
         game.Do("send PawnShop OnTriggerEnter Player");
-        Press(game.Obj("InventoryList"), 0, 3);
+        Game.Press(game.Obj("InventoryList"), 0, 3);
         Assert.Equal("You can't drop items in the pawn shop.", game.Hint);
         Assert.False(game.Shown("Watch1"));
     }
@@ -49,7 +38,7 @@ public class CarryTests
     [Fact]
     public void TrunkTakesFourItemsInARowAndShowsTheProgress()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send LevelManager AddCash 6750");
         string[] items = { "Laptop", "Painting", "Vase", "Guitar" };
         for (int i = 0; i < 4; i++)
@@ -65,7 +54,7 @@ public class CarryTests
         game.Do("send StealManager DropItemWithCrowbarbtn", "send Watch1 PickUpItem", "send Necklace PickUpItem",
             "send Laptop PickUpItem", "send StealManager DropAndPlaceItemInCar TruckTrunkPlace 1", "wait 4");
         Assert.True(game.Shown("ProgressPanel"));
-        Assert.Equal("Watchx1;Necklacex1;Paintingx1;Vasex1;Guitarx1;Laptopx1", Texts(game.Obj("ProgressContent")));
+        Assert.Equal("Watchx1;Necklacex1;Paintingx1;Vasex1;Guitarx1;Laptopx1", Game.Texts(game.Obj("ProgressContent")));
         Assert.Equal(0.1f, game.Obj("ProgressBarFill").transform.localScale.x, 3);
         Assert.False(game.Shown("PlayerControls"));
         game.Do("click ProgressOkButton");
@@ -76,19 +65,19 @@ public class CarryTests
     [Fact]
     public void ProgressListsOnlyWhatIsHeldNow()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send Watch1 PickUpItem", "send Necklace PickUpItem", "send Cup PickUpItem", "send Spoon PickUpItem",
             "send Laptop PickUpItem", "send StealManager DropAndPlaceItemInCar CarTrunkPlace 0", "wait 3", "click ProgressOkButton");
         Assert.Equal(5, game.Obj("ProgressContent").transform.childCount);
         foreach (int key in new[] { 1, 2, 3, 4 }) game.Do("send StealManager DropStoleItem " + key);
         game.Do("click InventoryBackButton", "send Laptop PickUpItem", "send StealManager DropAndPlaceItemInCar CarTrunkPlace 0", "wait 1");
-        Assert.Equal("Laptopx1", Texts(game.Obj("ProgressContent")));
+        Assert.Equal("Laptopx1", Game.Texts(game.Obj("ProgressContent")));
     }
 
     [Fact]
     public void HeldItemIsDroppedByButtonOrByDrawingAWeaponButNotInThePawnShop()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send Laptop PickUpItem", "send PawnShop OnTriggerEnter Player", "send StealManager DropItemWithCrowbarbtn");
         Assert.Equal("You can't drop items in the pawn shop.", game.Hint);
         Assert.False(game.Steal.isShownItemPlaceEmpty);
@@ -107,17 +96,17 @@ public class CarryTests
     [Fact]
     public void StorageBoxMovesItemsBothWaysWithinTheLimits()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send LevelManager PutItemsInBox");
         Assert.True(game.Shown("EmptyDialog"));
         Assert.False(game.Shown("StoragePanel"));
         game.Do("send Watch1 PickUpItem", "send Watch2 PickUpItem", "send Laptop PickUpItem", "send LevelManager PutItemsInBox");
         Assert.True(game.Shown("StoragePanel"));
-        Assert.Equal("Watchx2", Texts(game.Obj("StorageBagList")));
-        Press(game.Obj("StorageBagList"), 0, 3);
+        Assert.Equal("Watchx2", Game.Texts(game.Obj("StorageBagList")));
+        Game.Press(game.Obj("StorageBagList"), 0, 3);
         game.Do("wait 0.1");
-        Assert.Equal("Watchx1", Texts(game.Obj("StorageBagList")));
-        Assert.Equal("Watchx1", Texts(game.Obj("StorageBoxList")));
+        Assert.Equal("Watchx1", Game.Texts(game.Obj("StorageBagList")));
+        Assert.Equal("Watchx1", Game.Texts(game.Obj("StorageBoxList")));
         Assert.Equal((2, 2), (game.Steal.currentBagWeight[0], game.Steal.currentBoxWeight));
         Assert.Equal(0.2f, game.Obj("StorageBagFill").transform.localScale.y, 3);
         game.Do("send StealManager OnMoveBtnClick 5 Player true");
@@ -132,7 +121,7 @@ public class CarryTests
         game.Steal.currentBagWeight[0] = 2;
         game.Do("send StealManager OnMoveBtnClick 1 Player false", "wait 0.1");
         Assert.Equal((4, 0), (game.Steal.currentBagWeight[0], game.Steal.currentBoxWeight));
-        Assert.Equal("", Texts(game.Obj("StorageBoxList")));
+        Assert.Equal("", Game.Texts(game.Obj("StorageBoxList")));
         game.Steal.isPlayerHaveBag = false;
         game.Do("send StealManager OnMoveBtnClick 1 Player true");
         Assert.Equal("Pick the bag first to move items from the box.", game.Hint);
@@ -144,7 +133,7 @@ public class CarryTests
     [Fact]
     public void CarSeatsTakeAndGiveBagsAndTheBox()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send CarSeat1 PickUpItem");
         Assert.True(game.Shown("DropPanel"));
         game.Do("click DropBagButton");
@@ -171,13 +160,13 @@ public class CarryTests
     [Fact]
     public void PawnShopSellsFromTheBagAndTheTableAndListsTheSalesOnLeaving()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send Watch1 PickUpItem", "send Watch2 PickUpItem", "send PawnShop OnTriggerEnter Player");
         Assert.True(game.Level.isPlayerInPawnShop);
         Assert.False(game.Shown("MiniMap"));
         game.Do("click SellButton");
-        Assert.Equal("Watchx2", Texts(game.Obj("InventoryList")));
-        Press(game.Obj("InventoryList"), 0, 3);
+        Assert.Equal("Watchx2", Game.Texts(game.Obj("InventoryList")));
+        Game.Press(game.Obj("InventoryList"), 0, 3);
         Assert.True(game.Shown("SellItemButton"));
         game.Do("click SellItemButton");
         Assert.Equal(500, game.Level.totalMoney);
@@ -193,7 +182,7 @@ public class CarryTests
         game.Do("send PawnShop OnTriggerExit Player");
         Assert.False(game.Level.isPlayerInPawnShop);
         Assert.True(game.Shown("SellProgressPanel"));
-        Assert.Equal("Watchx1;Televisionx1", Texts(game.Obj("SoldList")));
+        Assert.Equal("Watchx1;Televisionx1", Game.Texts(game.Obj("SoldList")));
         Assert.Equal(2 / 185f, game.Get<Image>("SellProgressBar").fillAmount, 4);
         Assert.Contains("Firebase event event_6", game.Output);
     }

@@ -1,10 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading.Tasks;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -73,10 +75,25 @@ public class Game : IDisposable
     public LevelManager Level => Singleton<LevelManager>.Instance;
     public StealManager Steal => Singleton<StealManager>.Instance;
     public ReferanceManager Refs => Singleton<ReferanceManager>.Instance;
-    public string Hint => Obj("InstructionPanel").activeSelf ? Get<UnityEngine.UI.Text>("InstructionText").text : null;
+    public string Hint => Obj("InstructionPanel").activeSelf ? Get<Text>("InstructionText").text : null;
 
     /// <summary>Plays from the title through the ad and the intro into the first-person view.</summary>
     public void NewGame() => Do("click PlayButton", "wait 3.5", "wait 10");
+
+    /// <summary>A new game in the first-person view.</summary>
+    public static Game Playing()
+    {
+        var game = new Game();
+        game.NewGame();
+        return game;
+    }
+
+    /// <summary>The name and quantity of each row of a list.</summary>
+    public static string Texts(GameObject list) => string.Join(";", Enumerable.Range(0, list.transform.childCount).Select(list.transform.GetChild)
+        .Select(t => t.GetChild(1).GetComponent<Text>().text + "x" + t.GetChild(2).GetComponent<Text>().text));
+
+    /// <summary>Presses a button in a row of a list.</summary>
+    public static void Press(GameObject list, int row, int child) => list.transform.GetChild(row).GetChild(child).GetComponent<Button>().onClick.Invoke();
 
     public void Dispose()
     {

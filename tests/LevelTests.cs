@@ -5,9 +5,6 @@ using Xunit;
 
 public class LevelTests
 {
-    static string Texts(GameObject list) => string.Join(";", Enumerable.Range(0, list.transform.childCount).Select(list.transform.GetChild).Where(t => t.gameObject.activeSelf)
-        .Select(t => t.GetChild(1).GetComponent<Text>().text + "x" + t.GetChild(2).GetComponent<Text>().text));
-
     [Fact]
     public void NewGamePlaysTheIntroThenTheFirstPersonView()
     {
@@ -40,7 +37,6 @@ public class LevelTests
         Assert.Equal("Come On, Steal more items and cash to unlock new tools.", game.Hint);
     }
 
-    static void Press(GameObject list, int row, int child) => list.transform.GetChild(row).GetChild(child).GetComponent<Button>().onClick.Invoke();
 
     [Fact]
     public void SaveThenContinueRestoresBagsBoxTrunkCashAndSales()
@@ -67,7 +63,7 @@ public class LevelTests
         Assert.Equal(game.Obj("CarTrunkPlace").transform, game.Obj("Laptop").transform.parent);
         Assert.Equal(new Vector3(5, 0, 5), game.Obj("Player").transform.position);
         game.Do("click InventoryButton");
-        Assert.Equal("Watchx1", Texts(game.Obj("InventoryList")));
+        Assert.Equal("Watchx1", Game.Texts(game.Obj("InventoryList")));
         Assert.Equal(4, game.Steal.currentBoxWeight);
         Assert.Empty(EngineHost.Errors);
     }
@@ -86,7 +82,7 @@ public class LevelTests
             Assert.Equal("Usable", game.Obj("PlayerHouseDoor").tag);
             Assert.Equal(game.Obj("CarTrunkPlace").transform, game.Obj("Laptop").transform.parent);
             game.Do("click InventoryButton");
-            Assert.Equal("Watchx2", Texts(game.Obj("InventoryList")));
+            Assert.Equal("Watchx2", Game.Texts(game.Obj("InventoryList")));
         }
         using (var game = new Game(hasSave: true))
         {
@@ -113,7 +109,7 @@ public class LevelTests
         Assert.Equal(new Color(1, 0, 0, .5f).ToString(), game.Get<Image>("InventoryFill").color.ToString());
         Assert.Equal("Sell items in your bag in the pawn shop.", game.Hint);
         game.Do("click InventoryButton");
-        Assert.Equal("Watchx2;Necklacex1;Cupx1;Spoonx1", Texts(game.Obj("InventoryList")));
+        Assert.Equal("Watchx2;Necklacex1;Cupx1;Spoonx1", Game.Texts(game.Obj("InventoryList")));
     }
 
     [Fact]

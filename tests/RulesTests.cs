@@ -5,17 +5,10 @@ using Xunit;
 
 public class RulesTests
 {
-    static Game Playing()
-    {
-        var game = new Game();
-        game.NewGame();
-        return game;
-    }
-
     [Fact]
     public void ResidentWandersIdlesAndWalksToASound()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         Grany grany = game.Get<Grany>("Grany");
         Assert.Equal(CharactorStates.Idel, grany.charactorStates);
         Assert.True(game.Get<NavMeshAgent>("Grany").isStopped);
@@ -39,7 +32,7 @@ public class RulesTests
     [Fact]
     public void ResidentAttacksChasesInsideTheHouseAndGivesUpOutside()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         Grany grany = game.Get<Grany>("Grany");
         game.Do("send House OnTriggerEnter Player", "wait 1.1", "send Grany OnTriggerEnter PlayerDetection");
         Assert.Equal(CharactorStates.Attacking, grany.charactorStates);
@@ -64,7 +57,7 @@ public class RulesTests
     [Fact]
     public void HouseIsBoughtOnlyWithFiftyThousand()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send LevelManager ShowBuyHouseBtn true", "send LevelManager AddCash 49999", "click BuyHouseButton");
         Assert.Equal("insufficient money", game.Get<Text>("HouseInfoText").text);
         Assert.NotEqual("Usable", game.Obj("PlayerHouseDoor").tag);
@@ -80,7 +73,7 @@ public class RulesTests
     [Fact]
     public void HintsHideAfterEightSecondsAndFollowThePlayersState()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send LevelManager ShowInstruction 17", "wait 7.9");
         Assert.Equal("Break the glass to enter in shop.", game.Hint);
         game.Do("wait 0.2");
@@ -105,7 +98,7 @@ public class RulesTests
     [Fact]
     public void MoneyShowsAndSendsOnlyTheHighestThresholdReached()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send LevelManager AddCash 9999");
         Assert.DoesNotContain("event_15", game.Output);
         game.Do("send LevelManager AddCash 1");
@@ -121,7 +114,7 @@ public class RulesTests
     [Fact]
     public void PauseRestartHomeAndGameOver()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("click PauseButton");
         Assert.Equal(0, Time.timeScale);
         game.Do("click ResumeButton");
@@ -144,7 +137,7 @@ public class RulesTests
     [Fact]
     public void InGameAdCountsDownEveryTimeUnlessChasedOrOffline()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         const string shown = "Unity Ads showed placement InGamePlacement";
         game.Do("send House OnTriggerEnter Player", "wait 131", "send Grany OnTriggerEnter PlayerDetection", "wait 20");
         Assert.DoesNotContain(shown, game.Output);
@@ -161,7 +154,7 @@ public class RulesTests
     [Fact]
     public void AnalyticsReceiveTheGamesEvents()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send PawnShop OnTriggerEnter Player", "send CarSeat1 PickUpItem", "click DropBagButton", "send LevelManager SendEvent 3");
         Assert.Contains("Firebase event event_6", game.Output);
         Assert.Contains("Firebase event event_25", game.Output);

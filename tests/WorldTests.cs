@@ -5,17 +5,10 @@ using Xunit;
 
 public class WorldTests
 {
-    static Game Playing()
-    {
-        var game = new Game();
-        game.NewGame();
-        return game;
-    }
-
     [Fact]
     public void WeaponsDrawSwapAndHolsterButNotWhileHoldingTheBox()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         PlayerWeapons weapons = game.Get<PlayerWeapons>("PlayerWeapons");
         game.Do("click CrowbarButton");
         Assert.Equal(1, weapons.currentWeapon);
@@ -34,7 +27,7 @@ public class WorldTests
     [Fact]
     public void DoorsSwingUnlockByHoldingAndKitchenDoorsFreeTheirItems()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         Door front = game.Get<Door>("FrontDoor");
         game.Do("send FrontDoor PickUpItem");
         Assert.True(game.Get<AudioSource>("FrontDoor").isPlaying);
@@ -74,7 +67,7 @@ public class WorldTests
     [Fact]
     public void DrivingTakesTheControlsAndTheResetMovesAStuckCar()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("wait 2", "send Laptop PickUpItem", "send CarGetIn PickUpItem");
         Assert.Equal("Put item in the trunk or drop Before get in the car .", game.Hint);
         game.Do("click DropItemButton", "send TruckGetIn PickUpItem");
@@ -102,7 +95,7 @@ public class WorldTests
     [Fact]
     public void HackingOpensTheGarageAndTheCctvCallsThePoliceInTime()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send Cctv OnTriggerEnter Player");
         Assert.False(game.Level.isalarmRunning);
         game.Do("send Garage OnTriggerEnter Player", "send GarageLock PickUpItem");
@@ -132,7 +125,7 @@ public class WorldTests
     [Fact]
     public void PoliceComeAfterACallAndGiveUpOnACarAfterThirtySeconds()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send LevelManager CallTheCop House false false", "wait 99");
         Assert.False(game.Shown("PoliceMan"));
         game.Do("wait 102");
@@ -152,10 +145,10 @@ public class WorldTests
     [Fact]
     public void AKillIsReportedOnlyWhileThePlayerIsNearTheBody()
     {
-        using var game = Playing();
+        using var game = Game.Playing();
         game.Do("send LevelManager CallTheCop Player false true", "send LevelManager CallTheCop Player true true", "wait 201");
         Assert.True(game.Shown("PoliceMan"));
-        using var away = Playing();
+        using var away = Game.Playing();
         away.Do("send LevelManager CallTheCop House true true", "wait 201");
         Assert.False(away.Shown("PoliceMan"));
     }
