@@ -12,8 +12,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// A fresh run of the example's host for one test: its own save folder, what it prints, and ad
-/// addresses that fail at once unless a test serves them.
+/// A fresh run of the example's host for one test: its own save folder, what it prints, and a
+/// server on 127.0.0.1 for the ad addresses, which answers what the test serves and 404 otherwise.
 /// </summary>
 public class Game : IDisposable
 {
@@ -23,16 +23,16 @@ public class Game : IDisposable
 
     public Game(Dictionary<string, byte[]> served = null, bool hasSave = false, Action beforeStart = null)
     {
-        string url = "http://127.0.0.1:9/";
-        if (served != null)
+        string url = null;
+        for (int attempt = 0; server == null; attempt++)
         {
-            int port = 20000 + new System.Random().Next(20000);
-            url = "http://127.0.0.1:" + port + "/";
+            url = "http://127.0.0.1:" + (20000 + new System.Random().Next(20000)) + "/";
             server = new HttpListener();
             server.Prefixes.Add(url);
-            server.Start();
-            Task.Run(() => Serve(served));
+            try { server.Start(); }
+            catch (HttpListenerException) when (attempt < 10) { server = null; }
         }
+        Task.Run(() => Serve(served ?? new Dictionary<string, byte[]>()));
         Environment.SetEnvironmentVariable("ADS_CONFIG_URL", url + "config.json");
         Environment.SetEnvironmentVariable("HOUSE_AD_URL", url + "promo.json");
         Url = url;
@@ -98,6 +98,6 @@ public class Game : IDisposable
     public void Dispose()
     {
         Console.SetOut(console);
-        server?.Close();
+        server.Close();
     }
 }

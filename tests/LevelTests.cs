@@ -19,10 +19,13 @@ public class LevelTests
         Assert.Equal("0", game.Get<Text>("MoneyText").text);
         Assert.Equal(1, game.Get<CanvasGroup>("MiniMap").alpha);
         Assert.True(game.Shown("car"));
+        Assert.False(game.Shown("CarGetIn"));
+        game.Do("wait 1");
+        Assert.True(game.Shown("CarGetIn") && game.Shown("CarSeat1"));
         Assert.False(game.Shown("CarNonDriveable"));
         Assert.Equal("Rob houses and shops, marked as green on the map.", game.Hint);
         Assert.Equal(0, game.Get<Camera>("PlayerCamera").cullingMask & (1 << 22));
-        game.Do("wait 2");
+        game.Do("wait 1");
         Assert.True(game.Get<Door>("CarDoor").isOpen);
         Assert.Empty(EngineHost.Errors);
     }

@@ -27,8 +27,9 @@ public class TitleTests
     [Fact]
     public void PlayShowsTheStartAdThenLoadsTheLevel()
     {
-        using var game = new Game();
+        using var game = new Game(beforeStart: () => PlayerPrefs.SetInt("isShownProgress", 1));
         game.Do("wait 0.5", "click PlayButton");
+        Assert.Equal(0, PlayerPrefs.GetInt("isShownProgress"));
         Assert.False(game.Get<Button>("PlayButton").interactable);
         Assert.False(game.Get<Button>("LoadButton").interactable);
         Assert.Equal(0, PlayerPrefs.GetInt("isloadGame"));

@@ -145,11 +145,15 @@ public class WorldTests
     [Fact]
     public void AKillIsReportedOnlyWhileThePlayerIsNearTheBody()
     {
-        using var game = Game.Playing();
-        game.Do("send LevelManager CallTheCop Player false true", "send LevelManager CallTheCop Player true true", "wait 201");
-        Assert.True(game.Shown("PoliceMan"));
-        using var away = Game.Playing();
-        away.Do("send LevelManager CallTheCop House true true", "wait 201");
-        Assert.False(away.Shown("PoliceMan"));
+        using (var game = Game.Playing())
+        {
+            game.Do("send LevelManager CallTheCop Player false true", "send LevelManager CallTheCop Player true true", "wait 201");
+            Assert.True(game.Shown("PoliceMan"));
+        }
+        using (var game = Game.Playing())
+        {
+            game.Do("send LevelManager CallTheCop House true true", "wait 201");
+            Assert.False(game.Shown("PoliceMan"));
+        }
     }
 }
