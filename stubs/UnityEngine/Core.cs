@@ -26,7 +26,7 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static void Destroy(Object o, float t = 0) => EngineHost.destroyQueue.Add(o);
+        public static void Destroy(Object o) => EngineHost.destroyQueue.Add(o);
         public static void DestroyImmediate(Object o) => EngineHost.DestroyNow(o);
         public static void DontDestroyOnLoad(Object o)
         {

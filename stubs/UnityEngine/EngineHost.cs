@@ -94,7 +94,7 @@ namespace UnityEngine
             var live = Behaviours().ToList();
             foreach (Behaviour b in live.Where(b => !b.started))
             {
-                if (!b.isActiveAndEnabled || b.started) continue;
+                if (!b.isActiveAndEnabled) continue;
                 b.started = true;
                 if (b is MonoBehaviour mb && Call(mb, "Start", new object[0]) is IEnumerator routine) mb.StartCoroutine(routine);
             }
