@@ -67,13 +67,13 @@ public class TitleTests
         Transform door = game.Obj("TitleDoor").transform;
         game.Do("send Thief OpenDoor", "wait 1");
         Assert.True(game.Get<AudioSource>("TitleDoorOpenSound").isPlaying);
-        Assert.InRange(door.localEulerAngles.y, 20, 50);
+        Assert.InRange(door.localRotation.eulerAngles.y, 20, 50);
         game.Do("send Thief CloseDoor", "wait 1.5");
         Assert.True(game.Get<AudioSource>("TitleDoorCloseSound").isPlaying);
-        Assert.True(door.localEulerAngles.y < 20 || door.localEulerAngles.y > 300);
+        Assert.True(door.localRotation.eulerAngles.y < 20 || door.localRotation.eulerAngles.y > 300);
         game.Do("send HomeScreen RotatePlayer Thief");
         Assert.Equal(game.Obj("ThiefHolder").transform, game.Obj("Thief").transform.parent);
-        Assert.Equal(269, game.Obj("ThiefHolder").transform.localEulerAngles.y, 1);
+        Assert.Equal(269, game.Obj("ThiefHolder").transform.localRotation.eulerAngles.y, 1);
         Assert.True(game.Get<Animator>("Thief").applyRootMotion);
         game.Do("send Thief AnimationEnd");
         Assert.False(game.Get<Animator>("Thief").applyRootMotion);

@@ -34,7 +34,7 @@ public class WorldTests
         Assert.Equal("Steal items and collect cash.", game.Hint);
         game.Do("wait 2");
         Assert.True(front.isOpen);
-        Assert.InRange(game.Obj("FrontDoor").transform.localEulerAngles.y, 40, 90);
+        Assert.InRange(game.Obj("FrontDoor").transform.localRotation.eulerAngles.y, 40, 90);
         game.Do("send FrontDoor PickUpItem", "wait 6.1", "send FrontDoor PickUpItem");
         Assert.False(front.isOpen);
         Assert.Null(game.Hint);

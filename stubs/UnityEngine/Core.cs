@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-
     public class Object
     {
         string _name = "";
@@ -34,26 +32,25 @@ namespace UnityEngine
             go.transform.root.gameObject.keep = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
+        public static T Instantiate<T>(T original) where T : Object => Copy(original, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => Instantiate(original, position, rotation, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            T copy = Instantiate(original, parent, false);
+            T copy = Copy(original, parent);
             Transform t = copy is Component c ? c.transform : ((GameObject)(Object)copy).transform;
             t.position = position;
             t.rotation = rotation;
             return copy;
         }
-        static T Instantiate<T>(T original, Transform parent, bool stays) where T : Object
+        static T Copy<T>(T original, Transform parent) where T : Object
         {
             GameObject source = original is Component c ? c.gameObject : (GameObject)(Object)original;
             var map = new Dictionary<Object, Object>();
             GameObject copy = source.CloneTree(map);
             copy.name = source.name + "(Clone)";
             foreach (Component comp in map.Values.OfType<Component>()) comp.Remap(map);
-            copy.transform.SetParent(parent, stays);
+            copy.transform.SetParent(parent, false);
             if (copy.activeInHierarchy) EngineHost.Activate(copy);
             return (T)map[original];
         }
@@ -131,7 +128,7 @@ namespace UnityEngine
             foreach (Transform child in g.transform.children) Collect(child.gameObject, list, all);
         }
 
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string method, object value = null)
         {
             foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
                 EngineHost.Call(b, method, value == null ? new object[0] : new[] { value });
@@ -169,7 +166,6 @@ namespace UnityEngine
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string method, object value = null) => gameObject.SendMessage(method, value);
 
         internal virtual Component Clone() => (Component)MemberwiseClone();
 
@@ -236,13 +232,6 @@ namespace UnityEngine
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
@@ -251,7 +240,6 @@ namespace UnityEngine
         internal object waitingFor;
         internal float resumeAt;
         internal int yieldFrame;
-        internal bool done;
     }
 
     public class Transform : Component
@@ -269,7 +257,6 @@ namespace UnityEngine
 
         public void SetParent(Transform p, bool worldPositionStays = true)
         {
-            if (p is null) p = null;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
             bool was = gameObject.activeInHierarchy;
@@ -300,8 +287,6 @@ namespace UnityEngine
             get => _parent == null ? localRotation : _parent.rotation * localRotation;
             set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);

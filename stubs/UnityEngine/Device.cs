@@ -90,7 +90,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Set(key, value);
     }
 
-    public class WWW : CustomYieldInstruction
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         readonly Task task;
@@ -98,7 +98,6 @@ namespace UnityEngine
         public string text { get; private set; }
         public string error { get; private set; }
         public bool isDone => task.IsCompleted;
-        public override bool keepWaiting => !isDone;
 
         public WWW(string url)
         {

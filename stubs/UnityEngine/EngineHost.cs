@@ -136,8 +136,6 @@ namespace UnityEngine
                 case null: return Time.frameCount > co.yieldFrame;
                 case WaitForSeconds _: return Time.time >= co.resumeAt - Tolerance && Time.frameCount > co.yieldFrame;
                 case WWW www: www.Wait(); return true;
-                case AsyncOperation op: return op.isDone;
-                case Coroutine other: return other.done;
                 default: return true;
             }
         }
@@ -151,7 +149,7 @@ namespace UnityEngine
                     IEnumerator top = co.stack.Peek();
                     if (!top.MoveNext()) { co.stack.Pop(); continue; }
                     object y = top.Current;
-                    if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { co.stack.Push(nested); continue; }
+                    if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
                     co.waitingFor = y;
                     co.yieldFrame = Time.frameCount;
                     if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
@@ -159,7 +157,6 @@ namespace UnityEngine
                 }
             }
             catch (Exception e) { Log(e); }
-            co.done = true;
             coroutines.Remove(co);
         }
 
