@@ -60,7 +60,7 @@ public static class Scenes
         home.thingGointToOff = new GameObject[0];
 
         GameObject loading = Obj("LoadingPanel", canvas);
-        LoadLevels loadLevels = loading.AddComponent<LoadLevels>();
+        loading.AddComponent<LoadLevels>();
         Animation clip = loading.AddComponent<Animation>();
         clip.events.Add((0.5f, "EnableBarAnimator"));
         clip.events.Add((2f, "LoadLevel"));
