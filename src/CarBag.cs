@@ -17,8 +17,16 @@ public class CarBag : MonoBehaviour
         transform.GetChild(0).GetComponent<Renderer>().material.SetTexture("_MainTex", Singleton<ReferanceManager>.Instance.bagTextures[bagNumber]);
     }
 
+    /// <summary>
+    /// A taken seat offers only the pick of what it holds: pick panel child 0 picks the bag,
+    /// children 1 and 2 pick the box and open its storage.
+    /// </summary>
     public void PickUpItem()
     {
+        Transform pick = Singleton<ReferanceManager>.Instance.pickPannel.transform;
+        pick.GetChild(0).gameObject.SetActive(isBag);
+        pick.GetChild(1).gameObject.SetActive(!isBag);
+        pick.GetChild(2).gameObject.SetActive(!isBag);
         Singleton<LevelManager>.Instance.CurrentActionOnCar(gameObject, !isPlaceEmpty);
     }
 }

@@ -840,6 +840,7 @@ public class StealManager : Singleton<StealManager>
         if(isShownItemPlaceEmpty)
         {
             Singleton<ReferanceManager>.instance.progressPanel.SetActive(true);
+            PlayerPrefs.SetInt("isShownProgress", 1);
             Singleton<ReferanceManager>.instance.minimapParent.SetActive(false);
             StartCoroutine(playAnimation());
         }
@@ -1044,6 +1045,20 @@ public class StealManager : Singleton<StealManager>
             {
                 return;
             }
+            // Trunks are filled first: DiractFillCarTrunk empties the hand, and the bags replayed
+            // after them put an item that was held at the save back in it.
+            foreach (string content in data.itemsCarTrunk)
+            {
+                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                DiractFillCarTrunk(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName, 0);
+            }
+            foreach (string content in data.itemsCarTrunk1)
+            {
+                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                DiractFillCarTrunk(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName, 1);
+            }
             foreach (string content in data.itemsInBag0)
             {
                 // Each saved entry is a uniqueKey whose part after the first '_' is an index into
@@ -1071,28 +1086,15 @@ public class StealManager : Singleton<StealManager>
                 StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
                 StealItem(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
             }
-            // Box and trunk contents are rebuilt directly and skip the pickup side effects. Hand
-            // state is reset by the trunk path only.
+            // Box contents are rebuilt directly and skip the pickup side effects.
             foreach (string content in data.itemsCarBox)
             {
                 int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
                 StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
                 DiractFillCarBox(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
             }
-            foreach (string content in data.itemsCarTrunk)
-            {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
-                DiractFillCarTrunk(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName, 0);
-            }
-            foreach (string content in data.itemsCarTrunk1)
-            {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
-                DiractFillCarTrunk(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName, 1);
-            }
             // Cash that was already taken and items that were already sold are hidden, so they
-            // cannot be picked up again.
+            // cannot be picked up again. Sold items stay in the sold list.
             foreach (string content in data.allStoleCash)
             {
                 int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
@@ -1104,6 +1106,7 @@ public class StealManager : Singleton<StealManager>
                 int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
                 StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
                 item.gameObject.SetActive(false);
+                allSold.Add(content);
             }
             Singleton<LevelManager>.instance.totalMoney = data.cash;
             Singleton<LevelManager>.instance.IshouseBaught = data.isHouseBaught;
@@ -1159,6 +1162,12 @@ public class StealManager : Singleton<StealManager>
             {
                 return;
             }
+            foreach (string content in data.itemsCarTrunk)
+            {
+                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                DiractFillCarTrunk(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName, 0);
+            }
             foreach (string content in data.itemsInBag0)
             {
                 int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
@@ -1187,12 +1196,6 @@ public class StealManager : Singleton<StealManager>
                 StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
                 DiractFillCarBox(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
             }
-            foreach (string content in data.itemsCarTrunk)
-            {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
-                DiractFillCarTrunk(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName, 0);
-            }
             foreach (string content in data.allStoleCash)
             {
                 int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
@@ -1204,6 +1207,7 @@ public class StealManager : Singleton<StealManager>
                 int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
                 StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
                 item.gameObject.SetActive(false);
+                allSold.Add(content);
             }
             Singleton<LevelManager>.instance.totalMoney = data.cash;
             Singleton<LevelManager>.instance.IshouseBaught = data.isHouseBaught;
@@ -1226,6 +1230,12 @@ public class StealManager : Singleton<StealManager>
         
         
         
+        // Each seat's state follows the bag or box it shows after the load.
+        foreach (GameObject seat in new[] { referanceManager.bag1, referanceManager.bag2, referanceManager.bag3, referanceManager.bag4, referanceManager.bag5, referanceManager.bag6 })
+        {
+            seat.GetComponent<CarBag>().isBag = seat.transform.GetChild(0).gameObject.activeSelf;
+            seat.GetComponent<CarBag>().isPlaceEmpty = !seat.transform.GetChild(0).gameObject.activeSelf && !seat.transform.GetChild(1).gameObject.activeSelf;
+        }
     }
     /// <summary>
     /// This loads box contents without any capacity check. Items are stacked by key, hidden, and
@@ -1288,7 +1298,8 @@ public class StealManager : Singleton<StealManager>
         isShownItemPlaceEmpty = true;
         Singleton<ReferanceManager>.Instance.playerArms.SetActive(true);
         referanceManager.showableItemHand.SetActive(false);
-        // The hand state is cleared here too, so a load never leaves a trunk item marked as held.
+        // The hand state is cleared here too, so a load never leaves a trunk item marked as held;
+        // LoadData fills the trunks before the bags for that reason.
         itemsInBag[currentBag].Remove(shownItemKey);
         Singleton<ReferanceManager>.instance.dropShownItemBtn.SetActive(false);
         Singleton<ReferanceManager>.instance.CarDikiTrunkForPaceItem[0].GetComponent<BoxCollider>().enabled = false;

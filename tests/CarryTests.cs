@@ -142,11 +142,15 @@ public class CarryTests
         Assert.False(game.Steal.isPlayerHaveBag);
         game.Do("send CarSeat2 PickUpItem");
         Assert.True(game.Shown("PickPanel"));
+        Assert.False(game.Shown("PickBoxButton") || game.Shown("StorageButton"));
         game.Do("click PickBagButton");
         Assert.Equal(1, game.Steal.currentBag);
         Assert.True(game.Steal.isPlayerHaveBag);
         Assert.False(game.Shown("CarSeatBag2"));
-        game.Do("send CarSeat3 PickUpItem", "click PickBoxButton");
+        game.Do("send CarSeat3 PickUpItem");
+        Assert.False(game.Shown("PickBagButton"));
+        Assert.True(game.Shown("StorageButton"));
+        game.Do("click PickBoxButton");
         Assert.True(game.Shown("HandsWithBox"));
         Assert.True(game.Steal.isPlayerHoldCarBox);
         game.Do("send CarSeat3 PickUpItem");

@@ -33,10 +33,8 @@ public class LevelTests
     [Fact]
     public void AfterTheProgressPanelWasShownTheFirstHintIsStealMore()
     {
-        using var game = new Game();
-        game.Do("click PlayButton", "wait 3.05");
-        PlayerPrefs.SetInt("isShownProgress", 1);
-        game.Do("click SkipButton", "wait 9.4");
+        using var game = Game.Playing();
+        game.Do("send Laptop PickUpItem", "send StealManager DropAndPlaceItemInCar CarTrunkPlace 0", "send LevelManager ReStartbtnClick", "wait 12");
         Assert.Equal("Come On, Steal more items and cash to unlock new tools.", game.Hint);
     }
 
@@ -47,26 +45,39 @@ public class LevelTests
         using var game = new Game();
         game.NewGame();
         game.Do("send Watch1 PickUpItem", "send Necklace PickUpItem", "send Cup PickUpItem", "send Laptop PickUpItem",
-            "send StealManager DropAndPlaceItemInCar CarTrunkPlace 0", "click ProgressOkButton", "send CarSeat2 PickUpItem", "click StorageButton",
+            "send StealManager DropAndPlaceItemInCar CarTrunkPlace 0", "click ProgressOkButton", "send CarSeat3 PickUpItem", "click StorageButton",
             "send StealManager OnMoveBtnClick 2 Player true", "click StorageBackButton",
             "send PawnShop OnTriggerEnter Player", "send StealManager SaleBtnclick 3 false", "click SellItemButton", "send PawnShop OnTriggerExit Player",
-            "send LevelManager AddCash 5000");
+            "send LevelManager AddCash 5000", "send CarSeat1 PickUpItem", "click DropBagButton", "send CarSeat3 PickUpItem", "click PickBoxButton",
+            "send Television PickUpItem");
         game.Obj("Player").transform.position = new Vector3(5, 0, 5);
         game.Do("click SaveButton");
         Assert.True(game.Shown("GameSavedPanel"));
         Assert.Equal(1, PlayerPrefs.GetInt("version_1"));
-        game.Do("send LevelManager HomebtnClick", "wait 0.1");
-        Assert.True(game.Shown("LoadButton"));
-        game.Do("click LoadButton", "wait 3.5");
-        Assert.Equal(1, EngineHost.ActiveScene);
-        Assert.True(game.Shown("UI"));
-        Assert.Equal("5050", game.Get<Text>("MoneyText").text);
-        Assert.False(game.Shown("Watch1"));
-        Assert.False(game.Shown("Cup"));
-        Assert.Equal(game.Obj("CarTrunkPlace").transform, game.Obj("Laptop").transform.parent);
-        Assert.Equal(new Vector3(5, 0, 5), game.Obj("Player").transform.position);
-        game.Do("click InventoryButton");
-        Assert.Equal("Watchx1", Game.Texts(game.Obj("InventoryList")));
+        for (int load = 0; load < 2; load++)
+        {
+            game.Do("send LevelManager HomebtnClick", "wait 0.1");
+            Assert.True(game.Shown("LoadButton"));
+            game.Do("click LoadButton", "wait 3.5");
+            Assert.Equal(1, EngineHost.ActiveScene);
+            Assert.True(game.Shown("UI"));
+            Assert.Equal("Come On, Steal more items and cash to unlock new tools.", game.Hint);
+            Assert.Equal("5050", game.Get<Text>("MoneyText").text);
+            Assert.False(game.Shown("Watch1"));
+            Assert.False(game.Shown("Cup"));
+            Assert.Equal(game.Obj("CarTrunkPlace").transform, game.Obj("Laptop").transform.parent);
+            Assert.Equal(game.Obj("HandAnchor").transform, game.Obj("Television").transform.parent);
+            Assert.True(game.Shown("ShowableItemHand") && game.Shown("HandsWithBox"));
+            Assert.Equal(new Vector3(5, 0, 5), game.Obj("Player").transform.position);
+            game.Do("click SaveButton");
+        }
+        game.Do("send CarSeat3 PickUpItem");
+        Assert.True(game.Shown("DropPanel"));
+        game.Do("send CarSeat1 PickUpItem");
+        Assert.True(game.Shown("PickBagButton"));
+        Assert.False(game.Shown("PickBoxButton"));
+        game.Do("click PickBagButton", "send StealManager onInventoryBtnClick");
+        Assert.Equal("Watchx1;Televisionx1", Game.Texts(game.Obj("InventoryList")));
         Assert.Equal(4, game.Steal.currentBoxWeight);
         Assert.Empty(EngineHost.Errors);
     }
@@ -74,7 +85,7 @@ public class LevelTests
     [Fact]
     public void ContinueReadsTheOlderSaveAndGoesOnWithoutOne()
     {
-        string old = "{\"itemsInBag0\":[\"Watch1_0\",\"Watch2_1\"],\"itemsInBag1\":[],\"itemsInBag2\":[],\"itemsCarBox\":[],\"itemsCarTrunk\":[\"Laptop_3\"]," +
+        string old = "{\"itemsInBag0\":[\"Watch1_0\",\"Watch2_1\",\"Television_4\"],\"itemsInBag1\":[],\"itemsInBag2\":[],\"itemsCarBox\":[],\"itemsCarTrunk\":[\"Laptop_3\"]," +
             "\"allStoleCash\":[],\"allSoldItems\":[\"Cup_5\"],\"cash\":700,\"isHouseBaught\":true,\"currentBag\":0,\"bg1Number\":0,\"bg2Number\":1,\"bg3Number\":2,\"isPlayerHaveBag\":true}";
         using (var game = new Game(hasSave: true, beforeStart: () => PlayerPrefs.SetString("firstSave", old)))
         {
@@ -84,8 +95,11 @@ public class LevelTests
             Assert.True(game.Level.IshouseBaught);
             Assert.Equal("Usable", game.Obj("PlayerHouseDoor").tag);
             Assert.Equal(game.Obj("CarTrunkPlace").transform, game.Obj("Laptop").transform.parent);
+            Assert.Equal(game.Obj("HandAnchor").transform, game.Obj("Television").transform.parent);
             game.Do("click InventoryButton");
-            Assert.Equal("Watchx2", Game.Texts(game.Obj("InventoryList")));
+            Assert.Equal("Watchx2;Televisionx1", Game.Texts(game.Obj("InventoryList")));
+            game.Do("click InventoryBackButton", "click SaveButton");
+            Assert.Contains("\"Cup_5\"", PlayerPrefs.GetString("firstSave"));
         }
         using (var game = new Game(hasSave: true))
         {
