@@ -213,10 +213,10 @@ public class HouseAdServerData : MonoBehaviour
         print("market://details?id=" + ad[currentAd].id);
 
         // The advanced counter is saved so the next launch shows the next ad; it wraps to 0 at
-        // adData.Count, e.g. with two entries 0, 1, 0.
+        // the number of ads downloaded, ad.Length, e.g. 0, 1, 0.
         currentAd++;
         PlayerPrefs.SetInt ("houseAdCounter", currentAd);
-        if (currentAd >= adData.Count)
+        if (currentAd >= ad.Length)
         {
             currentAd = 0;
             PlayerPrefs.SetInt ("houseAdCounter", currentAd);

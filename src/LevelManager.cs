@@ -1034,26 +1034,26 @@ public class LevelManager : Singleton<LevelManager>
     }
 
     /// <summary>
-    /// The car moves to the police wander point nearest it, 1 unit above it. If no point lies
-    /// within 1000 units, the car moves to its own position plus 1. The rigidbody is kinematic
+    /// The car being driven moves to the police wander point nearest it, 1 unit above it. If no
+    /// point lies within 1000 units, the car moves to its own position plus 1. The rigidbody is kinematic
     /// during the move so physics does not fight the teleport.
     /// </summary>
     private void ReSetPos()
     {
-        GameObject closest = Singleton<ReferanceManager>.instance.carDrive.transform.gameObject;
+        GameObject closest = CurrentDrivenCar.gameObject;
         float closestDistance = 1000;
         for (int i = 0; i < Singleton<ReferanceManager>.instance.PoliceCar.GetComponent<PoliceCar>().carWonderPointParent.transform.childCount; i++)
         {
-            float distance = Vector3.Distance(Singleton<ReferanceManager>.instance.carDrive.transform.position,Singleton<ReferanceManager>.instance.PoliceCar.GetComponent<PoliceCar>().carWonderPointParent.transform.GetChild(i).position);
+            float distance = Vector3.Distance(CurrentDrivenCar.transform.position,Singleton<ReferanceManager>.instance.PoliceCar.GetComponent<PoliceCar>().carWonderPointParent.transform.GetChild(i).position);
             if (closestDistance > distance)
             {
                 closestDistance = distance;
                 closest = Singleton<ReferanceManager>.instance.PoliceCar.GetComponent<PoliceCar>().carWonderPointParent.transform.GetChild(i).gameObject;
             }
         }
-        Singleton<ReferanceManager>.instance.carDrive.GetComponent<Rigidbody>().isKinematic = true;
-        Singleton<ReferanceManager>.instance.carDrive.transform.position = new Vector3(closest.transform.position.x, closest.transform.position.y+1, closest.transform.position.z);
-        Singleton<ReferanceManager>.instance.carDrive.GetComponent<Rigidbody>().isKinematic = false;
+        CurrentDrivenCar.GetComponent<Rigidbody>().isKinematic = true;
+        CurrentDrivenCar.transform.position = new Vector3(closest.transform.position.x, closest.transform.position.y+1, closest.transform.position.z);
+        CurrentDrivenCar.GetComponent<Rigidbody>().isKinematic = false;
     }
     
     #region AdManager

@@ -82,7 +82,8 @@ public class TitleTests
     static Dictionary<string, byte[]> Promo() => new Dictionary<string, byte[]>
     {
         ["promo.json"] = Encoding.UTF8.GetBytes("[{\"id\":\"com.a\",\"name\":\"A\",\"image_url\":\"{URL}a\",\"value\":\"1\",\"desc\":\"x\"}," +
-                                               "{\"id\":\"com.b\",\"name\":\"B\",\"image_url\":\"{URL}b\",\"value\":\"2\",\"desc\":\"y\"}]"),
+                                               "{\"id\":\"com.b\",\"name\":\"B\",\"image_url\":\"{URL}b\",\"value\":\"2\",\"desc\":\"y\"}," +
+                                               "{\"id\":\"com.c\",\"name\":\"C\",\"image_url\":\"{URL}c\",\"value\":\"3\",\"desc\":\"z\"}]"),
         ["a_p.jpg"] = new byte[] { 1 }, ["b_p.jpg"] = new byte[] { 2 }, ["a_t.jpg"] = new byte[] { 3 }, ["b_t.jpg"] = new byte[] { 4 },
     };
 
@@ -102,6 +103,9 @@ public class TitleTests
         game.Do("click HouseAdButton");
         Assert.Equal("market://details?id=com.b", Application.openedURL);
         Assert.Equal(0, PlayerPrefs.GetInt("houseAdCounter"));
+        game.Do("click HouseAdButton");
+        Assert.Equal("market://details?id=com.a", Application.openedURL);
+        Assert.Empty(EngineHost.Errors);
     }
 
     [Fact]

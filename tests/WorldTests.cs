@@ -79,6 +79,9 @@ public class WorldTests
         Assert.True(game.Get<AudioListener>("DriveCarCamera").enabled);
         Assert.StartsWith("Pick your storage box", game.Hint);
         Assert.Contains("Firebase event event_20", game.Output);
+        game.Do("send LevelManager PressedCarButtonDown", "wait 3", "send LevelManager PressedCarButtonUp");
+        Assert.Equal(new Vector3(0, 1, -100), truck.transform.position);
+        Assert.Equal(Vector3.zero, game.Obj("car").transform.position);
         game.Do("click GetOutButton");
         Assert.True(game.Obj("Player").activeSelf);
         Assert.False(truck.canControl);
