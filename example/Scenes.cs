@@ -131,10 +131,8 @@ public static class Scenes
         r.playerArms.AddComponent<Animator>();
         r.playerCharactorModel = Obj("PlayerModel", player, false);
         r.playerWeapon = Obj("PlayerWeapons", player);
-        r.playerWeapon.AddComponent<PlayerWeapons>();
         r.playerWeaponsParent = Obj("WeaponsParent", player);
-        Obj("Crowbar", r.playerWeaponsParent, false);
-        Obj("Flashlight", r.playerWeaponsParent, false);
+        r.playerWeapon.AddComponent<PlayerWeapons>().weapons = new[] { null, Obj("Crowbar", r.playerWeaponsParent, false), Obj("Flashlight", r.playerWeaponsParent, false) };
         r.showableItemHand = Obj("ShowableItemHand", player, false);
         r.parentOfShowableItem = Obj("HandAnchor", r.showableItemHand);
         r.handsWithBox = Obj("HandsWithBox", player, false);
@@ -203,7 +201,7 @@ public static class Scenes
         r.progressItemLayout = Row("ProgressRow", false);
         r.progressBarFill = Obj("ProgressBarFill", r.progressPanel);
         r.progressBarFill.AddComponent<Image>();
-        Button("ProgressOkButton", r.progressPanel, () => { lm.ProgressPannelOkBtnClick(); r.progressPanel.SetActive(false); });
+        Button("ProgressOkButton", r.progressPanel, () => { lm.ProgressPannelOkBtnClick(); r.progressPanel.SetActive(false); r.minimapParent.SetActive(true); r.crossHair.SetActive(true); });
         r.pickPannel = Obj("PickPanel", c, false);
         Button("PickBagButton", r.pickPannel, () => { lm.pickBag(); r.pickPannel.SetActive(false); });
         Button("PickBoxButton", r.pickPannel, () => { lm.pickBox(); r.pickPannel.SetActive(false); });
@@ -221,7 +219,6 @@ public static class Scenes
         r.HouseBuyBtn = Button("BuyHouseButton", c, lm.BuyBtnPannel, false);
         r.HouseInfo = Obj("HouseInfo", c);
         Label("HouseInfoText", r.HouseInfo);
-        Button("SkipButton", c, lm.onSkipBtnClick);
         r.objectInfoText = Obj("ObjectInfoText", null, false);
         r.objectInfoText.AddComponent<TextMeshPro>();
         r.InfoObjectParent = Obj("InfoObjectParent");
@@ -251,7 +248,7 @@ public static class Scenes
         (r.bag1, r.bag2, r.bag3, r.bag4, r.bag5, r.bag6) = (car.bag1, car.bag2, car.bag3, truck.bag1, truck.bag2, truck.bag3);
         r.offroadTruck = truck.transform.parent.gameObject;
         r.offroadTruck.transform.position = new Vector3(20, 0, 0);
-        r.CarDikiTrunkForPaceItem = new[] { Trunk("CarTrunkPlace", r.newCarok), Trunk("TruckTrunkPlace", r.offroadTruck) };
+        r.CarDikiTrunkForPaceItem = new[] { car.carTrunck, truck.carTrunck };
 
         r.ThirdPersonViewCam = Obj("ThirdPersonCamera", null, false);
         r.ThirdPersonViewCam.AddComponent<RCC_Camera>();
@@ -267,6 +264,7 @@ public static class Scenes
         r.NonDriveAbleCarSound = Sound("NonDriveableCarSound", r.CarNonDriveable);
         r.videoplayer = Obj("IntroVideo", null, false).AddComponent<VideoPlayer>();
         r.levelManager.VideoPlayer = r.videoplayer.gameObject;
+        Button("SkipButton", r.levelManager.VideoPlayer, r.levelManager.onSkipBtnClick);
     }
 
     static carAssories Car(string name, string prefix, bool active, bool stocked)
@@ -300,15 +298,10 @@ public static class Scenes
         parts.player = Obj(prefix + "Driver", car, false);
         parts.getInCar = Obj(prefix + "GetIn", car, false);
         parts.getInCar.AddComponent<GetInTheCar>();
-        parts.carTrunck = Obj(prefix + "Trunk", car, false);
+        parts.carTrunck = Obj(prefix + "TrunkPlace", car);
+        parts.carTrunck.AddComponent<BoxCollider>().enabled = false;
+        for (int i = 0; i < 3; i++) Obj(prefix + "TrunkPart" + (i + 1), parts.carTrunck);
         return parts;
-    }
-
-    static GameObject Trunk(string name, GameObject car)
-    {
-        GameObject trunk = Obj(name, car);
-        trunk.AddComponent<BoxCollider>().enabled = false;
-        return trunk;
     }
 
     static StealableItem Item(string name, string itemName, GameObject parent, int key, int weight, int price, bool showable, Vector3 position)
@@ -365,13 +358,13 @@ public static class Scenes
             Item("Watch1", "Watch", house, 1, 2, 500, false, new Vector3(1, 0, 50)),
             Item("Watch2", "Watch", house, 1, 2, 500, false, new Vector3(2, 0, 50)),
             Item("Necklace", "Necklace", house, 2, 4, 900, false, new Vector3(3, 0, 50)),
-            Item("Laptop", "Laptop", house, 5, 5, 1500, true, new Vector3(4, 0, 50)),
+            Item("Laptop", "Laptop", house, 11, 5, 1500, true, new Vector3(4, 0, 50)),
             Item("Television", "Television", house, 0, 8, 2500, true, new Vector3(5, 0, 50)),
             Item("Cup", "Cup", kitchenDoor, 3, 1, 50, false, new Vector3(6, 0, 50)),
             Item("Spoon", "Spoon", drawer, 4, 1, 20, false, new Vector3(7, 0, 50)),
-            Item("Painting", "Painting", house, 6, 6, 1200, true, new Vector3(8, 0, 50)),
-            Item("Vase", "Vase", house, 7, 6, 800, true, new Vector3(9, 0, 50)),
-            Item("Guitar", "Guitar", house, 8, 6, 700, true, new Vector3(10, 0, 50)),
+            Item("Painting", "Painting", house, 37, 6, 1200, true, new Vector3(8, 0, 50)),
+            Item("Vase", "Vase", house, 0, 6, 800, true, new Vector3(9, 0, 50)),
+            Item("Guitar", "Guitar", house, 37, 6, 700, true, new Vector3(10, 0, 50)),
         };
         foreach (StealableItem item in r.stealableItem)
         {

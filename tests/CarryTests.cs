@@ -54,11 +54,12 @@ public class CarryTests
         game.Do("send StealManager DropItemWithCrowbarbtn", "send Watch1 PickUpItem", "send Necklace PickUpItem",
             "send Laptop PickUpItem", "send StealManager DropAndPlaceItemInCar TruckTrunkPlace 1", "wait 4");
         Assert.True(game.Shown("ProgressPanel"));
-        Assert.Equal("Watchx1;Necklacex1;Paintingx1;Vasex1;Guitarx1;Laptopx1", Game.Texts(game.Obj("ProgressContent")));
+        Assert.Equal("Watchx1;Necklacex1;Paintingx2;Vasex1;Laptopx1", Game.Texts(game.Obj("ProgressContent")));
         Assert.Equal(0.1f, game.Obj("ProgressBarFill").transform.localScale.x, 3);
         Assert.False(game.Shown("PlayerControls"));
+        Assert.False(game.Shown("MiniMap") || game.Shown("CrossHair"));
         game.Do("click ProgressOkButton");
-        Assert.True(game.Shown("PlayerControls"));
+        Assert.True(game.Shown("PlayerControls") && game.Shown("MiniMap") && game.Shown("CrossHair"));
         Assert.False(game.Shown("CarControls"));
     }
 
@@ -183,11 +184,15 @@ public class CarryTests
         Assert.Equal(3000, game.Level.totalMoney);
         Assert.False(game.Obj("Television"));
         Assert.False(game.Shown("InfoPanel"));
+        foreach (string item in new[] { "Laptop", "Painting", "Vase", "Guitar" })
+            game.Do("send " + item + " PickUpItem", "send StealManager PlaceShowAbleItemInPawnShop", "click SellItemButton");
+        Assert.Equal(7200, game.Level.totalMoney);
+        Assert.Equal(0, game.Obj("PawnTable").transform.childCount);
         game.Do("send PawnShop OnTriggerExit Player");
         Assert.False(game.Level.isPlayerInPawnShop);
         Assert.True(game.Shown("SellProgressPanel"));
-        Assert.Equal("Watchx1;Televisionx1", Game.Texts(game.Obj("SoldList")));
-        Assert.Equal(2 / 185f, game.Get<Image>("SellProgressBar").fillAmount, 4);
+        Assert.Equal("Watchx1;Televisionx1;Laptopx1;Paintingx1;Vasex1;Guitarx1", Game.Texts(game.Obj("SoldList")));
+        Assert.Equal(6 / 185f, game.Get<Image>("SellProgressBar").fillAmount, 4);
         Assert.Contains("Firebase event event_6", game.Output);
     }
 }

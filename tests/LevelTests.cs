@@ -11,7 +11,7 @@ public class LevelTests
         using var game = new Game();
         game.Do("click PlayButton", "wait 3.5");
         Assert.True(game.Shown("CarCutScene"));
-        Assert.False(game.Shown("IntroVideo"));
+        Assert.False(game.Shown("IntroVideo") || game.Shown("SkipButton"));
         Assert.False(game.Shown("UI"));
         game.Do("wait 9.4");
         Assert.False(game.Level.isPaused);

@@ -16,7 +16,11 @@ public class WorldTests
         game.Do("click FlashlightButton", "wait 0.6");
         Assert.Equal(0, weapons.currentWeapon);
         Assert.True(game.Shown("Flashlight"));
-        game.Do("click FlashlightButton", "wait 0.6");
+        game.Do("click CrowbarButton");
+        Assert.True(game.Shown("Crowbar"));
+        Assert.False(game.Shown("Flashlight"));
+        game.Do("click FlashlightButton", "wait 0.6", "click FlashlightButton", "wait 0.6");
+        Assert.False(game.Shown("Flashlight") || game.Shown("Crowbar"));
         Assert.False(game.Level.isWeaponHold);
         Assert.True(game.Shown("PlayerArms"));
         game.Do("send CarSeat3 PickUpItem", "click PickBoxButton", "click CrowbarButton");
@@ -86,6 +90,9 @@ public class WorldTests
         Assert.True(game.Obj("Player").activeSelf);
         Assert.False(truck.canControl);
         Assert.Same(game.Obj("Player"), game.Get<bl_MiniMap>("MiniMap").Target);
+        game.Do("send Vase PickUpItem", "send StealManager DropAndPlaceItemInCar TruckTrunkPlace 1", "click ProgressOkButton", "send TruckGetIn PickUpItem");
+        Assert.DoesNotContain("Pick your storage box", game.Hint ?? "");
+        game.Do("click GetOutButton");
 
         game.Do("send CarGetIn PickUpItem", "wait 2.1");
         Assert.False(game.Get<Door>("CarDoor").isOpen);
