@@ -1233,8 +1233,9 @@ public class StealManager : Singleton<StealManager>
         // Each seat's state follows the bag or box it shows after the load.
         foreach (GameObject seat in new[] { referanceManager.bag1, referanceManager.bag2, referanceManager.bag3, referanceManager.bag4, referanceManager.bag5, referanceManager.bag6 })
         {
-            seat.GetComponent<CarBag>().isBag = seat.transform.GetChild(0).gameObject.activeSelf;
-            seat.GetComponent<CarBag>().isPlaceEmpty = !seat.transform.GetChild(0).gameObject.activeSelf && !seat.transform.GetChild(1).gameObject.activeSelf;
+            CarBag carBag = seat.GetComponent<CarBag>();
+            carBag.isBag = seat.transform.GetChild(0).gameObject.activeSelf;
+            carBag.isPlaceEmpty = !carBag.isBag && !seat.transform.GetChild(1).gameObject.activeSelf;
         }
     }
     /// <summary>
