@@ -31,7 +31,8 @@ public class Door : MonoBehaviour
     void Start()
     {
         isLocked = InitialyLocked;
-        // Delayed 2 seconds, so PickUpItem on a HomeDoor in that window finds no AudioSource yet.
+        // Delayed 2 seconds, so PickUpItem on a HomeDoor in that window finds no AudioSource yet
+        // and plays no sound.
         Invoke("AddComponents", 2);
         currentRot = transform.localRotation.eulerAngles;
     }
@@ -66,7 +67,7 @@ public class Door : MonoBehaviour
         {
             // A locked HomeDoor stays silent here; its sound plays on the later unlocked call from
             // Update.
-            if (doorTyp == DoorType.HomeDoor && !isLocked)
+            if (doorTyp == DoorType.HomeDoor && !isLocked && GetComponent<AudioSource>())
             {
                 GetComponent<AudioSource>().Play();
             }
@@ -100,7 +101,7 @@ public class Door : MonoBehaviour
                     Singleton<LevelManager>.Instance.ShowInstruction(2);
                     PlayerPrefs.SetInt("IsInstructionShown", 1);
                 }
-                if (doorTyp == DoorType.HomeDoor)
+                if (doorTyp == DoorType.HomeDoor && GetComponent<AudioSource>())
                 {
                     GetComponent<AudioSource>().Play();
                 }

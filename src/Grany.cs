@@ -96,10 +96,10 @@ public class Grany : Charactor
         {
             if (charactorStates == CharactorStates.Wondering)
             {
-                // Only the Z gap is measured, squared, so arrival is |dz| <= 2 even when X is far
-                // off.
+                // The ground gap on X and Z is measured, squared, so arrival is within 2 units.
                 float dist = transform.position.z - target.transform.position.z;
-                dist *= dist;
+                float distX = transform.position.x - target.transform.position.x;
+                dist = dist * dist + distX * distX;
                 if (dist <= 4)
                 {
                     // Arrival is followed by a 60 second idle before the next wander point.
@@ -156,6 +156,7 @@ public class Grany : Charactor
             }
             CurrentWaveNumber = index;
             target = wanderPoints[CurrentWaveNumber];
+            lastPoint = other.gameObject;
         }
         // Opens a closed door the resident walks into and closes it again on leaving, through the
         // same toggle.
@@ -166,9 +167,8 @@ public class Grany : Charactor
     }
     private void OnTriggerStay(Collider other)
     {
-        // Checked at most once per second for all stay contacts together, so a stay from another
-        // collider can use up that second.
-        if (playerStaytime < Time.time)
+        // The player's detection is checked at most once per second.
+        if (playerStaytime < Time.time && other.CompareTag("NPCDetection"))
         {
             playerStaytime = Time.time + 1;
             if (other.CompareTag("NPCDetection") && isPlayerInView)
@@ -182,8 +182,8 @@ public class Grany : Charactor
             if (Staytime < Time.time)
             {
                 Staytime = Time.time + 2.5f;
-                // Rerolls the target when the resident is stuck inside the last point's trigger,
-                // at most every 2.5 seconds.
+                // Rerolls the target when the resident is stuck inside the trigger of the last
+                // point it entered, at most every 2.5 seconds.
                 if (other.name == lastPoint.name && other.CompareTag("WavePoint"))
                 {
                     int index = Random.Range(0, wanderPoints.Length);

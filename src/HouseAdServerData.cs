@@ -73,6 +73,7 @@ public class HouseAdServerData : MonoBehaviour
         {
             Debug.Log("ERROR: " + www.error);
         }
+        www.Dispose();
     }
 
     private bool isLoaded;
@@ -153,6 +154,7 @@ public class HouseAdServerData : MonoBehaviour
         {
             print(www.error);
         }
+        www.Dispose();
     }
 
     IEnumerator Start_Downloading(AdDateFromServer obj)
@@ -187,6 +189,7 @@ public class HouseAdServerData : MonoBehaviour
         {
             print(www.error);
         }
+        www.Dispose();
     }
 
     public GameObject AdCanvas;

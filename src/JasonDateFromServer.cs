@@ -54,9 +54,6 @@ public class JasonDateFromServer : MonoBehaviour
     IEnumerator Start()
     {
 
-        // Copies the defaults into adsPriority before the request; Awake has already filled them.
-        ProcessjsonError();
-
         WWW www = new WWW(url);
         // Suspends until the download completes or fails; error is null only on success.
         yield return www;
@@ -72,13 +69,14 @@ public class JasonDateFromServer : MonoBehaviour
             // On failure the default lists themselves are passed on, not adsPriority.
             SendDataToAdManagers2();
         }
+        www.Dispose();
     }
 
     void Processjson(string jasonDate)
     {
         // Expects the keys gameStart_Placement, inGame_Placement and gameOver_Placement, each an
-        // array of network names. Remote entries are appended after the defaults already in
-        // adsPriority.
+        // array of network names. The defaults are appended after the remote entries, so the
+        // managers, which read the first entry, follow the remote order.
         JsonData doc = JsonMapper.ToObject(jasonDate);
 
         for(int i=0;i<doc["gameStart_Placement"].Count;i++)
@@ -93,6 +91,8 @@ public class JasonDateFromServer : MonoBehaviour
         {
             adsPriority.gameOver_Placement.Add(doc["gameOver_Placement"][i].ToString());
         }
+        // Copies the defaults into adsPriority; Awake has already filled them.
+        ProcessjsonError();
 
         SendDataToAdManagers();
 

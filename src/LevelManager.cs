@@ -899,7 +899,7 @@ public class LevelManager : Singleton<LevelManager>
         int alarmtimer = 0;
         for (int i = totalTime; i > 0; i--)
         {
-            if ((isPlayerInRangeOfGarage && isPlayerSuspectForGarage) || (isPlayerInRangeOfSupperMarkeet && isPlayerInRangeOfSupperMarkeet))
+            if ((isPlayerInRangeOfGarage && isPlayerSuspectForGarage) || (isPlayerInRangeOfSupperMarkeet && isPlayerSuspectForSuperMarkeet))
             {
                 Singleton<ReferanceManager>.instance.InstructionPannel.transform.GetChild(0).GetComponent<Text>().text = "Police will arive in " + i + " sec.";
                 if (!Singleton<ReferanceManager>.instance.InstructionPannel.activeSelf)

@@ -1535,7 +1535,7 @@ public class StealManager : Singleton<StealManager>
         if(key == 0 || key==11 || key==37)
         {
             allSold.Add(showableItemInPawn.GetComponent<StealableItem>().uniqueKey);
-            GameObject item = new GameObject();
+            GameObject item;
             item = showableItemInPawn;
             CurrentSoldItems soldItem = new CurrentSoldItems();
             soldItem.image = item.GetComponent<StealableItem>().itemIcon;
@@ -1559,7 +1559,7 @@ public class StealManager : Singleton<StealManager>
                         allSold.Add(itemsCarBox[key].items[itemsCarBox[key].items.Count - 1].GetComponent<StealableItem>().uniqueKey);
                         string uKey = itemsCarBox[key].items[itemsCarBox[key].items.Count - 1].GetComponent<StealableItem>().uniqueKey;
 
-                        GameObject item = new GameObject();
+                        GameObject item;
                         item = itemsCarBox[key].items[itemsCarBox[key].items.Count - 1];
                         CurrentSoldItems soldItem = new CurrentSoldItems();
                         soldItem.image = item.GetComponent<StealableItem>().itemIcon;
@@ -1588,7 +1588,7 @@ public class StealManager : Singleton<StealManager>
                         Singleton<LevelManager>.instance.AddCash(itemsCarBox[key].items[0].GetComponent<StealableItem>().price);
                         allSold.Add(itemsCarBox[key].items[itemsCarBox[key].items.Count - 1].GetComponent<StealableItem>().uniqueKey);
 
-                        GameObject item = new GameObject();
+                        GameObject item;
                         item = itemsCarBox[key].items[itemsCarBox[key].items.Count - 1];
                         CurrentSoldItems soldItem = new CurrentSoldItems();
                         soldItem.image = item.GetComponent<StealableItem>().itemIcon;
@@ -1619,7 +1619,7 @@ public class StealManager : Singleton<StealManager>
                         allSold.Add(itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1].GetComponent<StealableItem>().uniqueKey);
                         string uKey = itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1].GetComponent<StealableItem>().uniqueKey;
 
-                        GameObject item = new GameObject();
+                        GameObject item;
                         item = itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1];
                         CurrentSoldItems soldItem = new CurrentSoldItems();
                         soldItem.image = item.GetComponent<StealableItem>().itemIcon;
@@ -1639,7 +1639,7 @@ public class StealManager : Singleton<StealManager>
                         Singleton<LevelManager>.instance.AddCash(itemsInBag[currentBag][key].items[0].GetComponent<StealableItem>().price);
                         allSold.Add(itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1].GetComponent<StealableItem>().uniqueKey);
 
-                        GameObject item = new GameObject();
+                        GameObject item;
                         item = itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1];
                         CurrentSoldItems soldItem = new CurrentSoldItems();
                         soldItem.image = item.GetComponent<StealableItem>().itemIcon;

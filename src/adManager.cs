@@ -106,8 +106,9 @@ public class adManager : MonoBehaviour
             if (interstitial != null)
             {
                 // Detach from the ad being replaced so its failure event cannot reopen the gate
-                // during the new request.
+                // during the new request, and release it.
                 interstitial.OnAdFailedToLoad -= interstitial_OnAdFailedToLoad;
+                interstitial.Destroy();
             }
             string adUnitId = "YOUR_ADMOB_INTERSTITIAL_ID_GAME_START";
 
@@ -141,6 +142,7 @@ public class adManager : MonoBehaviour
             if (interstitial != null)
             {
                 interstitial.OnAdFailedToLoad -= interstitial_OnAdFailedToLoad;
+                interstitial.Destroy();
             }
             string adUnitId = "YOUR_ADMOB_INTERSTITIAL_ID_GAME_OVER";
 
@@ -171,6 +173,7 @@ public class adManager : MonoBehaviour
             if (interstitial != null)
             {
                 interstitial.OnAdFailedToLoad -= interstitial_OnAdFailedToLoad;
+                interstitial.Destroy();
             }
             string adUnitId = "YOUR_ADMOB_INTERSTITIAL_ID_IN_GAME";
 

@@ -55,8 +55,8 @@ public class carAssories : MonoBehaviour
     }
 
     /// <summary>
-    /// Loot counts as loaded when any bag's first or second child is active, or the trunk holds
-    /// more than three children.
+    /// Loot counts as loaded when any bag's first or second child is active, or the trunk, when
+    /// assigned, holds more than three children.
     /// </summary>
     public bool isWeMoveSomeThing()
     {
@@ -66,7 +66,7 @@ public class carAssories : MonoBehaviour
             return true;
         if( bag3.transform.GetChild(0).gameObject.activeSelf)
             return true;
-        if( carTrunck.transform.childCount>3)
+        if( carTrunck && carTrunck.transform.childCount>3)
             return true;
         
         if( bag1.transform.GetChild(1).gameObject.activeSelf)
@@ -75,7 +75,7 @@ public class carAssories : MonoBehaviour
             return true;
         if( bag3.transform.GetChild(1).gameObject.activeSelf)
             return true;
-        if( carTrunck.transform.childCount>3)
+        if( carTrunck && carTrunck.transform.childCount>3)
             return true;
         return false;
     }

@@ -70,7 +70,7 @@ public class kitchenDoor : MonoBehaviour
         {
             if (playDoorAnimation)
             {
-                if (!isOpen)
+                if (isOpen)
                 {
                     // Drawers slide along local Y, toward 100 when opening and toward 0 when
                     // closing. Only part of that distance is covered in 2 seconds.
@@ -86,7 +86,7 @@ public class kitchenDoor : MonoBehaviour
         {
             if (playDoorAnimation)
             {
-                if (!isOpen)
+                if (isOpen)
                 {
                     // Left doors open toward 100 times the direction on X and close toward -10.
                     // Right doors open toward 80 and close toward 210.
@@ -102,7 +102,7 @@ public class kitchenDoor : MonoBehaviour
         {
             if (playDoorAnimation)
             {
-                if (!isOpen)
+                if (isOpen)
                 {
                     transform.localRotation = Quaternion.Lerp(transform.localRotation, Quaternion.Euler(210* doorDiraction, 90, 90), Time.deltaTime);
                 }

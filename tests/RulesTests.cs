@@ -30,6 +30,20 @@ public class RulesTests
     }
 
     [Fact]
+    public void ResidentWalksToAPointOffToTheSideAndLeavesAPointSheIsStuckIn()
+    {
+        using var game = Game.Playing();
+        Grany grany = game.Get<Grany>("Grany");
+        game.Obj("GranyPoint2").transform.localPosition = new Vector3(20, 0, 0);
+        game.Do("wait 52");
+        Assert.Equal(CharactorStates.Wondering, grany.charactorStates);
+        game.Do("send Grany OnTriggerEnter GranyPoint3");
+        GameObject target = grany.target;
+        game.Do("send Grany OnTriggerStay GranyPoint3");
+        Assert.NotSame(target, grany.target);
+    }
+
+    [Fact]
     public void ResidentAttacksChasesInsideTheHouseAndGivesUpOutside()
     {
         using var game = Game.Playing();

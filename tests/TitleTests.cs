@@ -125,7 +125,7 @@ public class TitleTests
     }
 
     [Fact]
-    public void AdOrderFromTheServerFollowsTheDefaults()
+    public void AdOrderFromTheServerComesBeforeTheDefaults()
     {
         var served = new Dictionary<string, byte[]>
         {
@@ -134,9 +134,9 @@ public class TitleTests
         using (var game = new Game(served))
         {
             game.Do("wait 0.2");
-            Assert.Equal(new[] { "admob", "admob", "unity" }, game.Get<AdManager_StartGame>("AdManagerStartGame").adsPriority);
-            Assert.Equal(new[] { "unity", "unity", "admob" }, game.Get<AdManager_InGame>("AdManagerInGame").adsPriority);
-            Assert.Equal(new[] { "admob", "admob", "unity", "admob" }, game.Get<AdManager_GameOver>("AdManagerGameOver").adsPriority);
+            Assert.Equal(new[] { "unity", "admob", "admob" }, game.Get<AdManager_StartGame>("AdManagerStartGame").adsPriority);
+            Assert.Equal(new[] { "admob", "unity", "unity" }, game.Get<AdManager_InGame>("AdManagerInGame").adsPriority);
+            Assert.Equal(new[] { "unity", "admob", "admob", "admob" }, game.Get<AdManager_GameOver>("AdManagerGameOver").adsPriority);
         }
         using (var game = new Game())
         {

@@ -62,6 +62,11 @@ public class WorldTests
         Assert.True(game.Get<SphereCollider>("Cup").enabled);
         game.Do("send KitchenDoor PickUpItem", "wait 2.1");
         Assert.False(game.Get<SphereCollider>("Cup").enabled);
+        game.Do("send KitchenDrawer PickUpItem", "wait 2.1");
+        Assert.InRange(game.Obj("KitchenDrawer").transform.localPosition.y, 80, 100);
+        Assert.True(game.Get<SphereCollider>("Spoon").enabled);
+        game.Do("send KitchenDrawer PickUpItem", "wait 2.1");
+        Assert.Equal(0, game.Obj("KitchenDrawer").transform.localPosition.y);
         game.Do("send Grany OnTriggerEnter FrontDoor", "wait 2.1");
         Assert.True(front.isOpen);
         game.Do("send Grany OnTriggerExit FrontDoor", "wait 2.1");
@@ -74,7 +79,12 @@ public class WorldTests
         using var game = Game.Playing();
         game.Do("wait 2", "send Laptop PickUpItem", "send CarGetIn PickUpItem");
         Assert.Equal("Put item in the trunk or drop Before get in the car .", game.Hint);
+        // A truck whose trunk field is left empty counts only its seats.
+        carAssories truckParts = game.Get<carAssories>("TruckParts");
+        GameObject trunk = truckParts.carTrunck;
+        truckParts.carTrunck = null;
         game.Do("click DropItemButton", "send TruckGetIn PickUpItem");
+        truckParts.carTrunck = trunk;
         var truck = game.Get<RCC_CarControllerV3>("OffroadTruck");
         Assert.True(truck.canControl && truck.engineRunning);
         Assert.True(game.Shown("CarControls"));

@@ -119,6 +119,7 @@ namespace UnityEngine
         /// <summary>Lets the host's fast frames wait for the download, which runs in real time.</summary>
         internal void Wait() => task.Wait(TimeSpan.FromSeconds(15));
         public void LoadImageIntoTexture(Texture2D texture) => texture.LoadImage(bytes);
+        public void Dispose() => bytes = null;
     }
 
     public class AsyncOperation : YieldInstruction
