@@ -171,7 +171,7 @@ public class Grany : Charactor
         if (playerStaytime < Time.time && other.CompareTag("NPCDetection"))
         {
             playerStaytime = Time.time + 1;
-            if (other.CompareTag("NPCDetection") && isPlayerInView)
+            if (isPlayerInView)
             {
                 charactorStates = CharactorStates.Attacking;
                 ChangeState();
