@@ -6,7 +6,7 @@ using UnityEngine;
 public class HomeScreenTheif : MonoBehaviour
 {
     public GameObject door;
-    private bool startDooRanimation;
+    private bool startDoorAnimation;
     private bool isDoorOpen;
     public AudioSource DoorOpen;
     public AudioSource DoorClose;
@@ -23,7 +23,7 @@ public class HomeScreenTheif : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (startDooRanimation)
+        if (startDoorAnimation)
         {
             if (!isDoorOpen)
             {
@@ -40,7 +40,7 @@ public class HomeScreenTheif : MonoBehaviour
 
     public void OpenDoor()
     {
-        startDooRanimation = true;
+        startDoorAnimation = true;
             DoorOpen.Play();
         Invoke("OffAnimation", 1);
     }
@@ -49,7 +49,7 @@ public class HomeScreenTheif : MonoBehaviour
     /// </summary>
     public void CloseDoor()
     {
-        startDooRanimation = true;
+        startDoorAnimation = true;
         Invoke("OffAnimation", 1);
     }
     void OffAnimation()
@@ -61,7 +61,7 @@ public class HomeScreenTheif : MonoBehaviour
         {
             DoorClose.Play();
         }
-        startDooRanimation = false;
+        startDoorAnimation = false;
     }
     public void AnimationEnd()
     {

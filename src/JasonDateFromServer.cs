@@ -67,17 +67,17 @@ public class JasonDateFromServer : MonoBehaviour
         {
             Debug.Log("ERROR: " + www.error);
             // On failure the default lists themselves are passed on, not adsPriority.
-            SendDataToAdManagers2();
+            SendDefaultsToAdManagers();
         }
         www.Dispose();
     }
 
-    void Processjson(string jasonDate)
+    void Processjson(string json)
     {
         // Expects the keys gameStart_Placement, inGame_Placement and gameOver_Placement, each an
         // array of network names. The defaults are appended after the remote entries, so the
         // managers, which read the first entry, follow the remote order.
-        JsonData doc = JsonMapper.ToObject(jasonDate);
+        JsonData doc = JsonMapper.ToObject(json);
 
         for(int i=0;i<doc["gameStart_Placement"].Count;i++)
         {
@@ -105,15 +105,15 @@ public class JasonDateFromServer : MonoBehaviour
 
         for (int i = 0; i < gameStart_Placement1.Count; i++)
         {
-            adsPriority.gameStart_Placement.Add(gameStart_Placement1[i].ToString());
+            adsPriority.gameStart_Placement.Add(gameStart_Placement1[i]);
         }
         for (int i = 0; i < inGame_Placement1.Count; i++)
         {
-            adsPriority.inGame_Placement.Add(inGame_Placement1[i].ToString());
+            adsPriority.inGame_Placement.Add(inGame_Placement1[i]);
         }
         for (int i = 0; i < gameOver_Placement1.Count; i++)
         {
-            adsPriority.gameOver_Placement.Add(gameOver_Placement1[i].ToString());
+            adsPriority.gameOver_Placement.Add(gameOver_Placement1[i]);
         }
 
 
@@ -131,7 +131,7 @@ public class JasonDateFromServer : MonoBehaviour
 
     }
 
-    public void SendDataToAdManagers2()
+    public void SendDefaultsToAdManagers()
     {
         AdManager_gameStart_Placement.GetComponent<AdManager_StartGame>().SetPriority(gameStart_Placement1);
         AdManager_inGame_Placement.GetComponent<AdManager_InGame>().SetPriority(inGame_Placement1);

@@ -51,7 +51,7 @@ public class LevelManager : Singleton<LevelManager>
     public bool isPlayerNearThedeadBody;
     private float timeToPressCarButton;
     private Vector3 carPos;
-    private bool isInsutructionShowing;
+    private bool isInstructionShowing;
     public bool IshouseBaught;
     private int infobtnClick;
     private int currentInstruction;
@@ -197,12 +197,12 @@ public class LevelManager : Singleton<LevelManager>
                 // the countdown does not lose it for good.
                 if (Singleton<ReferanceManager>.instance.InstructionPannel.activeSelf)
                 {
-                    Invoke("showLocalInc", 7);
+                    Invoke("showCurrentInstruction", 7);
                 }
-                hileInstrucetionpanel();
+                hideInstructionPanel();
                 // This cancels the pending 8-second auto-hide so it cannot hide the countdown
                 // panel partway through.
-                CancelInvoke("hileInstrucetionpanel");
+                CancelInvoke("hideInstructionPanel");
                 Singleton<ReferanceManager>.instance.InstructionPannel.transform.GetChild(0).GetComponent<Text>().text = "advertisement in 5";
                 Singleton<ReferanceManager>.instance.InstructionPannel.SetActive(true);
                 for (int i = 5; i > 0; i--)
@@ -210,13 +210,13 @@ public class LevelManager : Singleton<LevelManager>
                     Singleton<ReferanceManager>.instance.InstructionPannel.transform.GetChild(0).GetComponent<Text>().text = "advertisement in " + i;
                     yield return new WaitForSeconds(1);
                 }
-                hileInstrucetionpanel();
+                hideInstructionPanel();
                 SendEvent(18);
             }
         }
     }
 
-    private void showLocalInc()
+    private void showCurrentInstruction()
     {
         ShowInstruction(currentInstruction);
     }
@@ -495,7 +495,7 @@ public class LevelManager : Singleton<LevelManager>
     #region InGameUIButtonsMethods
     public void ShowGameOverPannel()
     {
-        hileInstrucetionpanel();
+        hideInstructionPanel();
         IsGameOver = true;
         isPlayerAlive = false;
         CallTogglePause(true);
@@ -531,11 +531,11 @@ public class LevelManager : Singleton<LevelManager>
     /// </summary>
     public void ShowInstruction(int i)
     {
-        hileInstrucetionpanel();
+        hideInstructionPanel();
         if (IsGameOver)
             return;
         // This stops an auto-hide from an earlier message from closing this new one early.
-        CancelInvoke("hileInstrucetionpanel");
+        CancelInvoke("hideInstructionPanel");
         string text;
         switch (i)
         {
@@ -552,7 +552,7 @@ public class LevelManager : Singleton<LevelManager>
                 break;
 
             case 4:
-                return;;
+                return;
 
             case 5:
                 text = "Hold to unlock the door.";
@@ -642,16 +642,16 @@ public class LevelManager : Singleton<LevelManager>
                 break;
         }
         currentInstruction = i;
-        isInsutructionShowing = true;
+        isInstructionShowing = true;
         Singleton<ReferanceManager>.instance.InstructionPannel.transform.GetChild(0).GetComponent<Text>().text = text;
         Singleton<ReferanceManager>.instance.InstructionPannel.SetActive(true);
-        Invoke("hileInstrucetionpanel",8);
+        Invoke("hideInstructionPanel",8);
     }
-    private void hileInstrucetionpanel()
+    private void hideInstructionPanel()
     {
 
        Singleton<ReferanceManager>.instance.InstructionPannel.SetActive(false);
-        isInsutructionShowing = false;
+        isInstructionShowing = false;
 
     }
 
@@ -874,15 +874,15 @@ public class LevelManager : Singleton<LevelManager>
         // example, 200 units at speed 10 gives 20 seconds. Both branches divide by the speed of
         // PoliceCar2, so the two cars are assumed to share it.
         float policeWait;
-        float temp1 = Vector3.Distance(position, Singleton<ReferanceManager>.Instance.PoliceCar.transform.position);
-        float temp2 = Vector3.Distance(position, Singleton<ReferanceManager>.Instance.PoliceCar2.transform.position);
-        if (temp1 > temp2)
+        float policeCarDistance = Vector3.Distance(position, Singleton<ReferanceManager>.Instance.PoliceCar.transform.position);
+        float policeCar2Distance = Vector3.Distance(position, Singleton<ReferanceManager>.Instance.PoliceCar2.transform.position);
+        if (policeCarDistance > policeCar2Distance)
         {
-            policeWait = temp2 / Singleton<ReferanceManager>.Instance.PoliceCar2.GetComponent<NavMeshAgent>().speed;
+            policeWait = policeCar2Distance / Singleton<ReferanceManager>.Instance.PoliceCar2.GetComponent<NavMeshAgent>().speed;
         }
         else
         {
-            policeWait = temp1 / Singleton<ReferanceManager>.Instance.PoliceCar2.GetComponent<NavMeshAgent>().speed;
+            policeWait = policeCarDistance / Singleton<ReferanceManager>.Instance.PoliceCar2.GetComponent<NavMeshAgent>().speed;
         }
         coroutine =startTimer(policeWait, position,TotalTime);
         StartCoroutine(coroutine);
@@ -913,7 +913,7 @@ public class LevelManager : Singleton<LevelManager>
             }
             // An instruction that is showing keeps the panel visible even when the countdown text
             // would hide it.
-            if (isInsutructionShowing)
+            if (isInstructionShowing)
             {
                 Singleton<ReferanceManager>.instance.InstructionPannel.SetActive(true);
             }
