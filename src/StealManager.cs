@@ -127,10 +127,7 @@ public class StealManager : Singleton<StealManager>
         {
             if (itemsInBag[currentBag].ContainsKey(key))
             {
-                int temp = itemsInBag[currentBag][key].quantity;
-                temp++;
-               
-                itemsInBag[currentBag][key].quantity = temp;
+                itemsInBag[currentBag][key].quantity++;
                 itemsInBag[currentBag][key].items.Add(go);
             }
             else
@@ -314,18 +311,18 @@ public class StealManager : Singleton<StealManager>
         Singleton<ReferanceManager>.instance.infoPanelCamera.GetComponent<Camera>().enabled = true;
         // A copy of the first stacked instance is shown. The real item stays in the bag, and
         // onBackBtnClick destroys the copy as child 0 of InfoObjectParent.
-        GameObject meterial = (GameObject)Instantiate(itemsInBag[currentBag][key].items[0], Vector3.zero, Quaternion.identity, Singleton<ReferanceManager>.instance.InfoObjectParent.transform);
-        meterial.layer = LayerMask.NameToLayer("Default");
-        meterial.GetComponent<Rigidbody>().isKinematic = true;
-        meterial.transform.localPosition = meterial.GetComponent<StealableItem>().infoPosition;
-        meterial.transform.localRotation = Quaternion.Euler(meterial.GetComponent<StealableItem>().infoRotation);
-        Singleton<ReferanceManager>.instance.InfoObjectParent.transform.localScale = meterial.GetComponent<StealableItem>().infoScale;
-        Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(0).GetComponent<Text>().text = meterial.GetComponent<StealableItem>().ItemName;
+        GameObject preview = Instantiate(itemsInBag[currentBag][key].items[0], Vector3.zero, Quaternion.identity, Singleton<ReferanceManager>.instance.InfoObjectParent.transform);
+        preview.layer = LayerMask.NameToLayer("Default");
+        preview.GetComponent<Rigidbody>().isKinematic = true;
+        preview.transform.localPosition = preview.GetComponent<StealableItem>().infoPosition;
+        preview.transform.localRotation = Quaternion.Euler(preview.GetComponent<StealableItem>().infoRotation);
+        Singleton<ReferanceManager>.instance.InfoObjectParent.transform.localScale = preview.GetComponent<StealableItem>().infoScale;
+        Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(0).GetComponent<Text>().text = preview.GetComponent<StealableItem>().ItemName;
         Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(1).GetComponent<Text>().text = itemsInBag[currentBag][key].quantity.ToString();
-        Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(2).GetComponent<Text>().text = meterial.GetComponent<StealableItem>().price.ToString() + "$";
+        Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(2).GetComponent<Text>().text = preview.GetComponent<StealableItem>().price.ToString() + "$";
         Singleton<ReferanceManager>.instance.saleButtonPawn.SetActive(false);
         Singleton<ReferanceManager>.instance.InfoPanel.SetActive(true);
-        meterial.SetActive(true);
+        preview.SetActive(true);
         canRotateinfoObjectParent = true;
         
     }
@@ -364,8 +361,7 @@ public class StealManager : Singleton<StealManager>
             Singleton<LevelManager>.instance.ShowInstruction(24);
             return;
         }
-        int temp = itemsInBag[currentBag][key].quantity;
-        temp--;
+        int remaining = itemsInBag[currentBag][key].quantity - 1;
 
         if (Random.Range(0, 2) == 0)
         {
@@ -379,7 +375,7 @@ public class StealManager : Singleton<StealManager>
         // When more than one is stacked, the last instance is released and the stack shrinks by
         // one. The last instance of a key goes through the branch below, which also clears the
         // hand state if that item was showable.
-        if (temp > 0)
+        if (remaining > 0)
         {
             GameObject go = itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1];
             go.transform.position = Singleton<ReferanceManager>.instance.FPSplayer.transform.GetChild(0).position;
@@ -390,7 +386,7 @@ public class StealManager : Singleton<StealManager>
             // The weight is read from items[0] because every instance under one key shares the
             // same weight.
             currentBagWeight[currentBag] -= itemsInBag[currentBag][key].items[0].GetComponent<StealableItem>().itemWaight;
-            itemsInBag[currentBag][key].quantity = temp;
+            itemsInBag[currentBag][key].quantity = remaining;
             itemsInBag[currentBag][key].items.RemoveAt(itemsInBag[currentBag][key].items.Count - 1);
         }
         else
@@ -743,8 +739,7 @@ public class StealManager : Singleton<StealManager>
                 {
                     // A new Item is created on the other side, so each container owns its own
                     // quantity and list. Only the GameObject moves across.
-                    Item temp = new Item(itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1], 1, itemsInBag[currentBag][key].itemIcon, itemsInBag[currentBag][key].price, itemsInBag[currentBag][key].itemName);
-                    itemsCarBox.Add(key, temp);
+                    itemsCarBox.Add(key, new Item(itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1], 1, itemsInBag[currentBag][key].itemIcon, itemsInBag[currentBag][key].price, itemsInBag[currentBag][key].itemName));
                 }
                 itemsInBag[currentBag][key].quantity--;
                 itemsInBag[currentBag][key].items.RemoveAt(itemsInBag[currentBag][key].items.Count - 1);
@@ -760,8 +755,7 @@ public class StealManager : Singleton<StealManager>
                 }
                 else
                 {
-                    Item temp = new Item(itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1], 1, itemsInBag[currentBag][key].itemIcon, itemsInBag[currentBag][key].price, itemsInBag[currentBag][key].itemName);
-                    itemsCarBox.Add(key, temp);
+                    itemsCarBox.Add(key, new Item(itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1], 1, itemsInBag[currentBag][key].itemIcon, itemsInBag[currentBag][key].price, itemsInBag[currentBag][key].itemName));
                 }
                 itemsInBag[currentBag].Remove(key);
                 
@@ -787,8 +781,7 @@ public class StealManager : Singleton<StealManager>
                 }
                 else
                 {
-                    Item temp = new Item(itemsCarBox[key].items[itemsCarBox[key].items.Count - 1], 1, itemsCarBox[key].itemIcon, itemsCarBox[key].price, itemsCarBox[key].itemName);
-                    itemsInBag[currentBag].Add(key, temp);
+                    itemsInBag[currentBag].Add(key, new Item(itemsCarBox[key].items[itemsCarBox[key].items.Count - 1], 1, itemsCarBox[key].itemIcon, itemsCarBox[key].price, itemsCarBox[key].itemName));
                 }
                 itemsCarBox[key].quantity--;
                 itemsCarBox[key].items.RemoveAt(itemsCarBox[key].items.Count - 1);
@@ -804,8 +797,7 @@ public class StealManager : Singleton<StealManager>
                 }
                 else
                 {
-                    Item temp = new Item(itemsCarBox[key].items[itemsCarBox[key].items.Count - 1], 1, itemsCarBox[key].itemIcon, itemsCarBox[key].price, itemsCarBox[key].itemName);
-                    itemsInBag[currentBag].Add(key, temp);
+                    itemsInBag[currentBag].Add(key, new Item(itemsCarBox[key].items[itemsCarBox[key].items.Count - 1], 1, itemsCarBox[key].itemIcon, itemsCarBox[key].price, itemsCarBox[key].itemName));
                 }
                 itemsCarBox.Remove(key);
 
@@ -821,7 +813,7 @@ public class StealManager : Singleton<StealManager>
     public void OnStorageBackBtnclick()
     {
         Singleton<ReferanceManager>.instance.StoragePannel.SetActive(false);
-        Singleton<ReferanceManager>.instance.playerControles.SetActive(true); ;
+        Singleton<ReferanceManager>.instance.playerControles.SetActive(true);
         Singleton<ReferanceManager>.instance.mniMap.SetActive(true);
         Singleton<ReferanceManager>.instance.crossHair.GetComponent<Image>().enabled = true;
         CheckBagFilling();
@@ -1049,14 +1041,14 @@ public class StealManager : Singleton<StealManager>
             // after them put an item that was held at the save back in it.
             foreach (string content in data.itemsCarTrunk)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 DiractFillCarTrunk(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName, 0);
             }
             foreach (string content in data.itemsCarTrunk1)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 DiractFillCarTrunk(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName, 1);
             }
             foreach (string content in data.itemsInBag0)
@@ -1064,47 +1056,47 @@ public class StealManager : Singleton<StealManager>
                 // Each saved entry is a uniqueKey whose part after the first '_' is an index into
                 // stealableItem. For example, "item_12" gives 12. An entry without '_' is parsed
                 // whole, because IndexOf returns -1.
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
                 // currentBag is set before each replayed pickup so StealItem files the item into
                 // that bag. The saved value is restored afterwards.
                 currentBag = 0;
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 StealItem(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
 
             }
             foreach (string content in data.itemsInBag1)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
                 currentBag = 1;
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 StealItem(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
             }
             foreach (string content in data.itemsInBag2)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
                 currentBag = 2;
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 StealItem(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
             }
             // Box contents are rebuilt directly and skip the pickup side effects.
             foreach (string content in data.itemsCarBox)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 DiractFillCarBox(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
             }
             // Cash that was already taken and items that were already sold are hidden, so they
             // cannot be picked up again. Sold items stay in the sold list.
             foreach (string content in data.allStoleCash)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 item.gameObject.SetActive(false);
             }
             foreach (string content in data.allSoldItems)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 item.gameObject.SetActive(false);
                 allSold.Add(content);
             }
@@ -1164,48 +1156,48 @@ public class StealManager : Singleton<StealManager>
             }
             foreach (string content in data.itemsCarTrunk)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 DiractFillCarTrunk(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName, 0);
             }
             foreach (string content in data.itemsInBag0)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
                 currentBag = 0;
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 StealItem(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
 
             }
             foreach (string content in data.itemsInBag1)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
                 currentBag = 1;
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 StealItem(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
             }
             foreach (string content in data.itemsInBag2)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
                 currentBag = 2;
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 StealItem(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
             }
             foreach (string content in data.itemsCarBox)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 DiractFillCarBox(item.key, item.gameObject, item.itemWaight, item.isShowable, item.itemIcon, item.price, item.ItemName);
             }
             foreach (string content in data.allStoleCash)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 item.gameObject.SetActive(false);
             }
             foreach (string content in data.allSoldItems)
             {
-                int key = int.Parse(content.Substring(content.IndexOf('_') + 1));
-                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[key];
+                int index = int.Parse(content.Substring(content.IndexOf('_') + 1));
+                StealableItem item = Singleton<ReferanceManager>.instance.stealableItem[index];
                 item.gameObject.SetActive(false);
                 allSold.Add(content);
             }
@@ -1251,10 +1243,7 @@ public class StealManager : Singleton<StealManager>
         }
         if(itemsCarBox.ContainsKey(key))
         {
-            int temp = itemsCarBox[key].quantity;
-            temp++;
-
-            itemsCarBox[key].quantity = temp;
+            itemsCarBox[key].quantity++;
             itemsCarBox[key].items.Add(go);
         }
         else
@@ -1464,56 +1453,56 @@ public class StealManager : Singleton<StealManager>
         PlayerPrefs.SetInt("IsplayerSell", 1);
         Singleton<ReferanceManager>.instance.mainCanvas.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
         Singleton<ReferanceManager>.instance.infoPanelCamera.GetComponent<Camera>().enabled = true;
-        GameObject meterial;
+        GameObject preview;
         // Keys 0, 11 and 37 are table items. The preview clones showableItemInPawn and the
         // quantity is always shown as 1.
         if(key == 0 || key == 11 || key== 37)
         {
-            meterial = (GameObject)Instantiate(showableItemInPawn, Vector3.zero, Quaternion.identity, Singleton<ReferanceManager>.instance.InfoObjectParent.transform);
+            preview = Instantiate(showableItemInPawn, Vector3.zero, Quaternion.identity, Singleton<ReferanceManager>.instance.InfoObjectParent.transform);
             Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(1).GetComponent<Text>().text = "1";
             
         }
         else if (isBox)
         {
-            meterial = (GameObject)Instantiate(itemsCarBox[key].items[0], Vector3.zero, Quaternion.identity, Singleton<ReferanceManager>.instance.InfoObjectParent.transform);
+            preview = Instantiate(itemsCarBox[key].items[0], Vector3.zero, Quaternion.identity, Singleton<ReferanceManager>.instance.InfoObjectParent.transform);
             Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(1).GetComponent<Text>().text = itemsCarBox[key].quantity.ToString();
         }
         else
         {
-            meterial = (GameObject)Instantiate(itemsInBag[currentBag][key].items[0], Vector3.zero, Quaternion.identity, Singleton<ReferanceManager>.instance.InfoObjectParent.transform);
+            preview = Instantiate(itemsInBag[currentBag][key].items[0], Vector3.zero, Quaternion.identity, Singleton<ReferanceManager>.instance.InfoObjectParent.transform);
            
 
             Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(1).GetComponent<Text>().text = itemsInBag[currentBag][key].quantity.ToString();
         }
-        meterial.layer = LayerMask.NameToLayer("Default");
-        meterial.GetComponent<Rigidbody>().isKinematic = true;
+        preview.layer = LayerMask.NameToLayer("Default");
+        preview.GetComponent<Rigidbody>().isKinematic = true;
         // Table items use fixed preview offsets and 5x scale in place of their StealableItem info
         // settings.
         if (key == 0 || key == 11 || key == 37)
         {
             if(key == 0)
             {
-                meterial.transform.localPosition = new Vector3(0,.42f,0);
+                preview.transform.localPosition = new Vector3(0,.42f,0);
             }
             else if (key == 37)
             {
-                meterial.transform.localPosition = new Vector3(0, -.61f, 0);
+                preview.transform.localPosition = new Vector3(0, -.61f, 0);
             }
             else
             {
-                meterial.transform.localPosition = Vector3.zero;
+                preview.transform.localPosition = Vector3.zero;
             }
             Singleton<ReferanceManager>.instance.InfoObjectParent.transform.localScale = new Vector3(5, 5, 5);
         }
         else
         {
-            meterial.transform.localPosition = meterial.GetComponent<StealableItem>().infoPosition;
-            Singleton<ReferanceManager>.instance.InfoObjectParent.transform.localScale = meterial.GetComponent<StealableItem>().infoScale;
+            preview.transform.localPosition = preview.GetComponent<StealableItem>().infoPosition;
+            Singleton<ReferanceManager>.instance.InfoObjectParent.transform.localScale = preview.GetComponent<StealableItem>().infoScale;
         }
         
-        meterial.transform.localRotation = Quaternion.Euler(meterial.GetComponent<StealableItem>().infoRotation);
-        Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(0).GetComponent<Text>().text = meterial.GetComponent<StealableItem>().ItemName;
-        Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(2).GetComponent<Text>().text = meterial.GetComponent<StealableItem>().price.ToString() + "$";
+        preview.transform.localRotation = Quaternion.Euler(preview.GetComponent<StealableItem>().infoRotation);
+        Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(0).GetComponent<Text>().text = preview.GetComponent<StealableItem>().ItemName;
+        Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(2).GetComponent<Text>().text = preview.GetComponent<StealableItem>().price.ToString() + "$";
         Singleton<ReferanceManager>.instance.saleButtonPawn.GetComponent<Button>().onClick.RemoveAllListeners();
         Singleton<ReferanceManager>.instance.saleButtonPawn.GetComponent<Button>().onClick.AddListener(() =>
         {
@@ -1523,7 +1512,7 @@ public class StealManager : Singleton<StealManager>
         currentSellId = key;
         Singleton<ReferanceManager>.instance.saleButtonPawn.SetActive(true);
         Singleton<ReferanceManager>.instance.InfoPanel.SetActive(true);
-        meterial.SetActive(true);
+        preview.SetActive(true);
         canRotateinfoObjectParent = true;
         
     }
@@ -1535,8 +1524,7 @@ public class StealManager : Singleton<StealManager>
         if(key == 0 || key==11 || key==37)
         {
             allSold.Add(showableItemInPawn.GetComponent<StealableItem>().uniqueKey);
-            GameObject item;
-            item = showableItemInPawn;
+            GameObject item = showableItemInPawn;
             CurrentSoldItems soldItem = new CurrentSoldItems();
             soldItem.image = item.GetComponent<StealableItem>().itemIcon;
             soldItem.name = item.GetComponent<StealableItem>().ItemName;
@@ -1559,8 +1547,7 @@ public class StealManager : Singleton<StealManager>
                         allSold.Add(itemsCarBox[key].items[itemsCarBox[key].items.Count - 1].GetComponent<StealableItem>().uniqueKey);
                         string uKey = itemsCarBox[key].items[itemsCarBox[key].items.Count - 1].GetComponent<StealableItem>().uniqueKey;
 
-                        GameObject item;
-                        item = itemsCarBox[key].items[itemsCarBox[key].items.Count - 1];
+                        GameObject item = itemsCarBox[key].items[itemsCarBox[key].items.Count - 1];
                         CurrentSoldItems soldItem = new CurrentSoldItems();
                         soldItem.image = item.GetComponent<StealableItem>().itemIcon;
                         soldItem.name = item.GetComponent<StealableItem>().ItemName;
@@ -1569,15 +1556,15 @@ public class StealManager : Singleton<StealManager>
                         itemsCarBox[key].quantity = itemsCarBox[key].quantity - 1;
                         // The instance is looked up again through the index in its uniqueKey, so
                         // the exact GameObject that was recorded as sold is the one destroyed.
-                        int dicKey = int.Parse(uKey.Substring(uKey.IndexOf('_') + 1));
-                        go = Singleton<ReferanceManager>.instance.stealableItem[dicKey].gameObject;
+                        int itemIndex = int.Parse(uKey.Substring(uKey.IndexOf('_') + 1));
+                        go = Singleton<ReferanceManager>.instance.stealableItem[itemIndex].gameObject;
                         // After the decrement, quantity equals the last index, because items.Count
                         // matches quantity. For example, 3 items becomes quantity 2, and
                         // RemoveAt(2) removes the last one.
                         itemsCarBox[key].items.RemoveAt(itemsCarBox[key].quantity);
                        
                         Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(1).GetComponent<Text>().text = itemsCarBox[key].quantity.ToString();
-                        DestroyImmediate(go.gameObject);
+                        DestroyImmediate(go);
                         // The weight is read from items[0], which still exists because at least
                         // one instance remains.
                         currentBoxWeight = currentBoxWeight - itemsCarBox[key].items[0].GetComponent<StealableItem>().itemWaight;
@@ -1588,8 +1575,7 @@ public class StealManager : Singleton<StealManager>
                         Singleton<LevelManager>.instance.AddCash(itemsCarBox[key].items[0].GetComponent<StealableItem>().price);
                         allSold.Add(itemsCarBox[key].items[itemsCarBox[key].items.Count - 1].GetComponent<StealableItem>().uniqueKey);
 
-                        GameObject item;
-                        item = itemsCarBox[key].items[itemsCarBox[key].items.Count - 1];
+                        GameObject item = itemsCarBox[key].items[itemsCarBox[key].items.Count - 1];
                         CurrentSoldItems soldItem = new CurrentSoldItems();
                         soldItem.image = item.GetComponent<StealableItem>().itemIcon;
                         soldItem.name = item.GetComponent<StealableItem>().ItemName;
@@ -1619,19 +1605,18 @@ public class StealManager : Singleton<StealManager>
                         allSold.Add(itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1].GetComponent<StealableItem>().uniqueKey);
                         string uKey = itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1].GetComponent<StealableItem>().uniqueKey;
 
-                        GameObject item;
-                        item = itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1];
+                        GameObject item = itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1];
                         CurrentSoldItems soldItem = new CurrentSoldItems();
                         soldItem.image = item.GetComponent<StealableItem>().itemIcon;
                         soldItem.name = item.GetComponent<StealableItem>().ItemName;
                         itemList.Add(soldItem);
 
                         itemsInBag[currentBag][key].quantity = itemsInBag[currentBag][key].quantity - 1;
-                        int dicKey = int.Parse(uKey.Substring(uKey.IndexOf('_') + 1));
-                        go = Singleton<ReferanceManager>.instance.stealableItem[dicKey].gameObject;
+                        int itemIndex = int.Parse(uKey.Substring(uKey.IndexOf('_') + 1));
+                        go = Singleton<ReferanceManager>.instance.stealableItem[itemIndex].gameObject;
                         itemsInBag[currentBag][key].items.RemoveAt(itemsInBag[currentBag][key].quantity);
                         Singleton<ReferanceManager>.instance.InfoPanel.transform.GetChild(1).GetComponent<Text>().text = itemsInBag[currentBag][key].quantity.ToString();
-                        DestroyImmediate(go.gameObject);
+                        DestroyImmediate(go);
                         currentBagWeight[currentBag] = currentBagWeight[currentBag] - itemsInBag[currentBag][key].items[0].GetComponent<StealableItem>().itemWaight;
                     }
                     else
@@ -1639,8 +1624,7 @@ public class StealManager : Singleton<StealManager>
                         Singleton<LevelManager>.instance.AddCash(itemsInBag[currentBag][key].items[0].GetComponent<StealableItem>().price);
                         allSold.Add(itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1].GetComponent<StealableItem>().uniqueKey);
 
-                        GameObject item;
-                        item = itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1];
+                        GameObject item = itemsInBag[currentBag][key].items[itemsInBag[currentBag][key].items.Count - 1];
                         CurrentSoldItems soldItem = new CurrentSoldItems();
                         soldItem.image = item.GetComponent<StealableItem>().itemIcon;
                         soldItem.name = item.GetComponent<StealableItem>().ItemName;
