@@ -72,9 +72,7 @@ public class AdManager_GameOver : MonoBehaviour
 
         if (Monetization.IsReady(Unity_placementId))
         {
-            ShowAdPlacementContent ad = null;
-
-            ad = Monetization.GetPlacementContent(Unity_placementId) as ShowAdPlacementContent;
+            ShowAdPlacementContent ad = Monetization.GetPlacementContent(Unity_placementId) as ShowAdPlacementContent;
 
             if (ad != null)
             {

@@ -88,9 +88,7 @@ public class AdManager_InGame : MonoBehaviour
 
         if (Monetization.IsReady(Unity_placementId))
         {
-            ShowAdPlacementContent ad = null;
-
-            ad = Monetization.GetPlacementContent(Unity_placementId) as ShowAdPlacementContent;
+            ShowAdPlacementContent ad = Monetization.GetPlacementContent(Unity_placementId) as ShowAdPlacementContent;
 
             if (ad != null)
             {

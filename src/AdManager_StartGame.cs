@@ -62,9 +62,7 @@ public class AdManager_StartGame : MonoBehaviour
             yield return new WaitForSeconds(0.25f);
         }
 
-        ShowAdPlacementContent ad = null;
-
-        ad = Monetization.GetPlacementContent(Unity_placementId) as ShowAdPlacementContent;
+        ShowAdPlacementContent ad = Monetization.GetPlacementContent(Unity_placementId) as ShowAdPlacementContent;
 
         if (ad != null)
         {

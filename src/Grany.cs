@@ -44,7 +44,7 @@ public class Grany : Charactor
         {
             LookAt();
         }
-        if ((charactorStates == CharactorStates.Chaseing || charactorStates == CharactorStates.Attacking))
+        if (charactorStates == CharactorStates.Chaseing || charactorStates == CharactorStates.Attacking)
         {
             // Once the player has left the house, the chase is dropped. The child collider is
             // disabled to mark this stand down, and a 2 second idle follows before wandering
@@ -160,7 +160,7 @@ public class Grany : Charactor
         }
         // Opens a closed door the resident walks into and closes it again on leaving, through the
         // same toggle.
-        if ((other.GetComponent<Door>() && !other.GetComponent<Door>().isOpen))
+        if (other.GetComponent<Door>() && !other.GetComponent<Door>().isOpen)
         {
             other.GetComponent<Door>().OpenDoor();
         }
@@ -206,7 +206,7 @@ public class Grany : Charactor
             target = player;
             ChangeState();
         }
-        if ((other.GetComponent<Door>() && other.GetComponent<Door>().isOpen))
+        if (other.GetComponent<Door>() && other.GetComponent<Door>().isOpen)
         {
             other.GetComponent<Door>().OpenDoor();
         }

@@ -136,13 +136,11 @@ public class HouseAdServerData : MonoBehaviour
         if (www.error == null) {
             www.LoadImageIntoTexture (texture);
 
-            Sprite timage = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
-
             Ad tempAd = new Ad ();
 
             tempAd.id = obj.id;
             tempAd.name = obj.name;
-            tempAd.image = timage;
+            tempAd.image = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
             tempAd.value = obj.value;
             tempAd.desc = obj.desc;
 
@@ -171,13 +169,11 @@ public class HouseAdServerData : MonoBehaviour
         if (www.error == null) {
             www.LoadImageIntoTexture (texture);
 
-            Sprite timage = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
-
             Ad tempAd = new Ad ();
 
             tempAd.id = obj.id;
             tempAd.name = obj.name;
-            tempAd.image = timage;
+            tempAd.image = Sprite.Create (texture, new Rect (0, 0, texture.width, texture.height), new Vector2 (0.5f, 0.5f));
             tempAd.value = obj.value;
             tempAd.desc = obj.desc;
 

@@ -50,9 +50,7 @@ public class PawnShopCollisionEnter : MonoBehaviour
 
                 // The float divisor avoids integer division; 37 items fill 37 / 185 = 0.2 of the
                 // bar, and fillAmount clamps 185 or more to full.
-                float progressBarFiiringDuringSelling = totalItems / 185f;
-
-                stealingProgressBar.fillAmount = progressBarFiiringDuringSelling;
+                stealingProgressBar.fillAmount = totalItems / 185f;
 
                 SteelingProgressPanel.SetActive(true);
 
